@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class MillModeHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qcs();
+			}
+
+			/// <summary>
+			/// The context is managed state, so only the disposing branch touches it. The finally
+			/// keeps it disposed if qcs fails.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qcs();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qcs();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// If Dispose(true) throws, this line is not reached.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe SiSMillModeInfo* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

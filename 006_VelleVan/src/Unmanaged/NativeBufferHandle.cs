@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeBufferHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qcu();
+			}
+
+			/// <summary>
+			/// Both branches call qcu. The context is disposed only when disposing is true, inside
+			/// a finally so that a throwing qcu still releases it.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qcu();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qcu();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is skipped when Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32BC* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

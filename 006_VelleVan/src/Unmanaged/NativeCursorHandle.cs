@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeCursorHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qdq();
+			}
+
+			/// <summary>
+			/// When disposing is false, only qdq runs. When it is true, the context is disposed in
+			/// a finally, so a failing qdq does not skip it.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qdq();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qdq();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is skipped when Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32CY* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeDeviceHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qdi();
+			}
+
+			/// <summary>
+			/// When disposing is false, only qdi runs. When it is true, the context is disposed in
+			/// a finally even if qdi throws.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qdi();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qdi();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is skipped if Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32CP* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

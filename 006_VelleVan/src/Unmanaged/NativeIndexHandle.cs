@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeIndexHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qes();
+			}
+
+			/// <summary>
+			/// When disposing is false, only qes runs. When it is true, the context is disposed in
+			/// a finally even if qes throws.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qes();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qes();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is reached only after Dispose(true) returns normally.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32CH* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

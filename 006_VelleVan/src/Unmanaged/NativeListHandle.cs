@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeListHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qda();
+			}
+
+			/// <summary>
+			/// qda runs on either path. The context is disposed only on the explicit path, and the
+			/// finally keeps that true when qda throws.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qda();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qda();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is skipped if Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32BR* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeSessionHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qcy();
+			}
+
+			/// <summary>
+			/// When disposing is false, only qcy runs. Otherwise the context is disposed in a
+			/// finally after qcy, whether or not qcy succeeds.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qcy();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qcy();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is not reached if Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeBlock32BD* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Runtime.ExceptionServices;
+using System.Runtime.InteropServices;
+
+namespace Unmanaged
+{
+	namespace interop
+	{
+		/// <summary>
+		/// Represents a node in the context node chain
+		/// </summary>
+		internal partial class NativeTokenHandle : context_node_base, IDisposable
+		{
+			private void Destroy()
+			{
+				qek();
+			}
+
+			/// <summary>
+			/// The context is disposed only when disposing is true, and the finally ensures it even
+			/// if qek throws. The other path calls qek alone.
+			/// </summary>
+			[HandleProcessCorruptedStateExceptions]
+			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+			{
+				if (disposing)
+				{
+					try
+					{
+						qek();
+					}
+					finally
+					{
+						((IDisposable)context).Dispose();
+					}
+				}
+				else
+				{
+					qek();
+				}
+			}
+
+			public void Dispose()
+			{
+				Dispose(true);
+				// This is not reached if Dispose(true) throws.
+				GC.SuppressFinalize(this);
+			}
+
+			private unsafe NativeRecordOscar* toPtr;
+			private readonly marshal_context context;
+		}
+	}
+}

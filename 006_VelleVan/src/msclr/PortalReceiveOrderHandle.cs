@@ -1,0 +1,58 @@
+namespace msclr {
+namespace interop {
+	/// <summary>
+	/// Same pattern as PortalOrderHandle, for a received order: one native object freed once, with
+	/// the context released only on an explicit Dispose.
+	/// </summary>
+	internal class PortalReceiveOrderHandle: context_node_base, System.IDisposable {	
+        private unsafe SiSPortalComReceiveOrder *toPtr;
+        private readonly marshal_context context;            
+        
+        private void __sep_destructor() {
+            __destructor();
+        }
+        
+        private unsafe void __destructor() {
+            SiSPortalComReceiveOrder *_ptr = toPtr;
+            // toPtr is set to null after freeing, so repeated Dispose calls and the finalizer
+            // never free the same pointer twice.
+            if (_ptr != null) {
+                            SiSPortalComReceiveOrder *nptr = _ptr;                
+                // Module1.hvm runs before Module1.delete, while the object is still valid;
+                // swapping the two would call it on freed memory.
+                Module1.hvm( nptr );
+                Module1.delete( nptr );
+                        toPtr = null;
+            }
+        }
+
+		[System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing )  {		    
+            // Managed members are touched only when disposing; from the finalizer only native
+            // memory is freed.
+            if (disposing){ 
+                try
+                {
+                    // call destructor if we are disposing
+                    __destructor();
+                }
+                finally
+                {
+                	((System.IDisposable)context).Dispose();
+                }
+            } else{
+                // call destructor if we are finalizing
+                __destructor();   
+            }
+        }
+        
+        public void Dispose()
+        {
+            this.Dispose(true);
+            // Suppressing finalization after a full dispose stops a second cleanup pass.
+            System.GC.SuppressFinalize(this);
+        }
+				
+	}
+} // namespace interop
+} // namespace msclr

@@ -1,0 +1,61 @@
+using System;
+
+namespace msclr.interop
+{
+    /// <summary>
+    /// Owns one native SiSPortalComCaseInfo; Dispose frees it and then the marshal context.
+    /// </summary>
+    internal class PortalComCaseInfoHandle : context_node_base, IDisposable
+    {
+        private unsafe SiSPortalComCaseInfo* toPtr;
+        private readonly marshal_context context;
+
+        private void m_free_resources()
+        {
+            this.ReleaseNative();
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    // Release comes first; the finally still disposes the context if release
+                    // throws.
+                    ReleaseNative();
+                }
+                finally
+                {
+                    context.Dispose();
+                }
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private unsafe void ReleaseNative()
+        {
+            SiSPortalComCaseInfo* ptr;
+            SiSPortalComCaseInfo* ptr1 = toPtr;
+            if (ptr1 != null)
+            {
+                ptr = ptr1;
+                // The pointer is cast to ATL.AtlCaseRef* for lpg, which runs before delete frees
+                // the memory.
+                Module1.lpg((ATL.AtlCaseRef*)ptr);
+                Module1.delete(ptr);
+                // Nulling toPtr makes a repeated Dispose skip the delete.
+                toPtr = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+
+namespace msclr.interop
+{
+    /// <summary>
+    /// Owns one native SiSMessageGUIPortalControlData; Dispose frees it and then the marshal
+    /// context.
+    /// </summary>
+    internal class PortalControlDataHandle : context_node_base, IDisposable
+    {
+        private unsafe SiSMessageGUIPortalControlData* toPtr;
+        private readonly marshal_context context;
+
+        private void m_free_resources()
+        {
+            this.ReleaseNative();
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                try
+                {
+                    // Release comes first; the finally disposes the context even if release
+                    // throws.
+                    ReleaseNative();
+                }
+                finally
+                {
+                    context.Dispose();
+                }
+            }
+            else
+            {
+                ReleaseNative();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private unsafe void ReleaseNative()
+        {
+            SiSMessageGUIPortalControlData* ptr;
+            SiSMessageGUIPortalControlData* ptr1 = toPtr;
+            if (ptr1 != null)
+            {
+                ptr = ptr1;
+                // hsr runs on the object before delete frees its memory.
+                Module1.hsr(ptr);
+                Module1.delete(ptr);
+                // Clearing the pointer turns a second Dispose into a no-op.
+                toPtr = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Threading;
+
+namespace MiviTor {
+    public static class NamedEvents {
+        /// <summary>
+        /// Opens the event another process already created, or creates it with the given initial
+        /// state and reset mode. If two processes race, the create call may attach to the other's
+        /// event, and then initialState and mode are not applied.
+        /// </summary>
+        public static EventWaitHandle OpenOrCreate(string name, bool initialState, EventResetMode mode) {
+            EventWaitHandle handler = null;
+
+            try {
+                handler = EventWaitHandle.OpenExisting(name);
+            } catch (WaitHandleCannotBeOpenedException ) {
+                handler = new EventWaitHandle(initialState, mode, name);
+            }
+
+            return handler;
+        }
+
+        /// <summary>
+        /// Waits for another process to create the event and does not create it itself. Returns
+        /// null if the event never shows up.
+        /// </summary>
+        public static EventWaitHandle OpenOrWait(string name) {
+            const int retries = 100;
+            const int milisecs = 50;
+
+            EventWaitHandle handler = null;
+
+            // i goes up by the sleep time and stops at retries + 1 = 101, so there are at most
+            // three attempts (i = 0, 50, 100), about 100 ms of waiting.
+            for (int retry = retries + 1, i = 0; (null == handler) && (i < retry); i += milisecs) {
+                try {
+                    handler = EventWaitHandle.OpenExisting(name);
+                } catch (WaitHandleCannotBeOpenedException) {
+                    Thread.Sleep(milisecs);
+                }
+            }
+
+            return handler;
+        }
+    }
+}
