@@ -76,8 +76,8 @@ namespace CalriZa
 
             for (Int32 i = 0; i < languages.Length; i++)
             {
-                String locLanguage = languages[i].languageCode.ToUpper().Substring(0, languages[i].languageCode.IndexOf("-"));
-                String osLanguage = installedUICulture.Name.ToUpper().Substring(0, installedUICulture.Name.IndexOf("-"));
+                String locLanguage = languages[i].languageCode.ToUpper().Split('-')[0];
+                String osLanguage = installedUICulture.Name.ToUpper().Split('-')[0];
 
                 if (!String.IsNullOrEmpty(locLanguage) && !String.IsNullOrEmpty(osLanguage))
                 {
