@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Reflection;
@@ -49,10 +50,10 @@ namespace CalriZa
 
         static LanguageManager()
         {
-            // Loading must come first because setSelLang searches the loaded array. If "en-US" is
+            // Loading must come first because SetSelLang searches the loaded array. If "en-US" is
             // not embedded, index 0 stays selected.
             readLangFiles();
-            setSelLang(@"en-US", null);
+            SetSelLang(@"en-US", null);
         }
 
         /// <summary>
@@ -60,7 +61,7 @@ namespace CalriZa
         /// exact code match wins, then a match on the part before '-' (for example "de-AT" to
         /// "de-DE"), and otherwise "en-US".
         /// </summary>
-        public static String getOSLangMapping()
+        public static String GetOSLangMapping()
         {
             String rv = String.Empty; 
             CultureInfo installedUICulture = System.Globalization.CultureInfo.CurrentUICulture;
@@ -157,10 +158,10 @@ namespace CalriZa
                                 languages[langcounter].languageFile = splangfilename;
                                 languages[langcounter].languageCode = splangfilename.Substring(0, splangfilename.IndexOf(@".xml"));
                                 // languageName is filled with the native name, so selecting by
-                                // name in setSelLang compares native names.
-                                languages[langcounter].languageName = getNativeNameFromLangCode(languages[langcounter].languageCode);
+                                // name in SetSelLang compares native names.
+                                languages[langcounter].languageName = GetNativeNameFromLangCode(languages[langcounter].languageCode);
                                 languages[langcounter].languageDisplayName = getDisplayNameFromLangCode(languages[langcounter].languageCode);
-                                languages[langcounter].languageNativeName = getNativeNameFromLangCode(languages[langcounter].languageCode);
+                                languages[langcounter].languageNativeName = GetNativeNameFromLangCode(languages[langcounter].languageCode);
                                 languages[langcounter].languageIndex = langcounter;
 
                                 langDocStream = currentassembly.GetManifestResourceStream(resFileName);
@@ -187,7 +188,7 @@ namespace CalriZa
         /// Returns the native names in array order, so position i in the result is language index
         /// i.
         /// </summary>
-        public static String[] getLangs()
+        public static String[] GetLangs()
         {
             readLangFiles();
             String[] sortedLangs = new String[languages.Length];
@@ -201,7 +202,7 @@ namespace CalriZa
         /// <summary>
         /// Returns an empty string when no native name matches.
         /// </summary>
-        public static String getLangCodeFromNativeName(String inputlanguage)
+        public static String GetLangCodeFromNativeName(String inputlanguage)
         {
             String rv = @"";
 
@@ -232,7 +233,7 @@ namespace CalriZa
             return 0;
         }
 
-        public static LanguageOption getSelLang()
+        public static LanguageOption GetSelLang()
         {
             return languages[selectedLanguageIndex];
         }
@@ -252,7 +253,7 @@ namespace CalriZa
         /// code match on the same entry, and a later matching entry overrides earlier ones. With no
         /// match, the previous selection stays.
         /// </summary>
-        public static void setSelLang(String selLanguageCode, String selLanguageName)
+        public static void SetSelLang(String selLanguageCode, String selLanguageName)
         {
             for (Int32 i = 0; i < languages.Length; i++)
             {
@@ -323,7 +324,7 @@ namespace CalriZa
         /// If the tag is missing or empty in the selected language, the text is taken from the
         /// entry at array position 2. If that also fails, an empty string is returned.
         /// </summary>
-        public static String resolveText(String selTagName)
+        public static String ResolveText(String selTagName)
         {
             Int32 selLangIndex = selectedLanguageIndex;
             String tagContent = String.Empty;
@@ -334,7 +335,7 @@ namespace CalriZa
             }
             catch (Exception ex1)
             {
-                WriteToLog(@"Exception while resolveText");
+                WriteToLog(@"Exception while ResolveText");
                 WriteToLog(@"Exception message: " + ex1.Message);
             }
 
@@ -346,7 +347,7 @@ namespace CalriZa
                 }
                 catch (Exception ex1)
                 {
-                    WriteToLog(@"Exception while resolveText");
+                    WriteToLog(@"Exception while ResolveText");
                     WriteToLog(@"Exception message: " + ex1.Message);
                 }
             }
@@ -402,7 +403,7 @@ namespace CalriZa
             return rv;
         }
 
-        public static String getNativeNameFromLangCode(String langcode)
+        public static String GetNativeNameFromLangCode(String langcode)
         {
             String rv = @"";
 
@@ -417,6 +418,141 @@ namespace CalriZa
             }
 
             return rv;
+        }
+
+        /// <summary>
+        /// True when an embedded translation exists for the code, so the installer UI can show it.
+        /// </summary>
+        public static Boolean IsValidInstallerLang(String langcode)
+        {
+            for (Int32 i = 0; i < languages.Length; i++)
+            {
+                if (languages[i].languageCode == langcode)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// True when the code is one of the application's language codes (entries such as "de-DE").
+        /// </summary>
+        public static Boolean IsValidAppLang(String langcode, ArrayList applangcodes)
+        {
+            return !String.IsNullOrEmpty(langcode) && applangcodes.Contains(langcode);
+        }
+
+        /// <summary>
+        /// Maps a native name shown in the application language box back to its code in the
+        /// application's code list. Returns an empty string when no code of the list has that name.
+        /// </summary>
+        public static String GetLangCodeFromCodeList(String nativename, ArrayList applangcodes)
+        {
+            foreach (String langcode in applangcodes)
+            {
+                if (GetNativeNameFromLangCode(langcode) == nativename)
+                {
+                    return langcode;
+                }
+            }
+            return String.Empty;
+        }
+
+        /// <summary>
+        /// Writes the selected language's embedded XML to the temp folder and returns its absolute
+        /// path, for readers that need a file, such as an XmlDataProvider source.
+        /// </summary>
+        public static String GetSelLangFullPath()
+        {
+            Assembly currentassembly = Assembly.GetExecutingAssembly();
+            foreach (String resFileName in currentassembly.GetManifestResourceNames())
+            {
+                if (resFileName.Contains(@".lng.") && resFileName.EndsWith(GetSelLang().languageFile))
+                {
+                    String fullpath = Path.Combine(Path.GetTempPath(), resFileName);
+                    using (Stream langDocStream = currentassembly.GetManifestResourceStream(resFileName))
+                    using (FileStream outfile = File.Create(fullpath))
+                    {
+                        langDocStream.CopyTo(outfile);
+                    }
+                    return fullpath;
+                }
+            }
+            return String.Empty;
+        }
+
+        /// <summary>
+        /// The application's settings file: the .NET configuration file of its executable
+        /// "&lt;basename&gt;.exe" in the application folder, with the values under appSettings.
+        /// </summary>
+        static String GetConfigFileName(String apppath, String basename)
+        {
+            return Path.Combine(apppath, basename + @".exe.config");
+        }
+
+        /// <summary>
+        /// Reads a value such as "Culture" or "Region" from the application's configuration file.
+        /// Returns an empty string when the file or the key is missing.
+        /// </summary>
+        public static String ReadValueFromConfig(String apppath, String product, String basename, String key)
+        {
+            String configfile = GetConfigFileName(apppath, basename);
+            try
+            {
+                if (File.Exists(configfile))
+                {
+                    XmlDocument configDoc = new XmlDocument();
+                    configDoc.XmlResolver = null;
+                    configDoc.Load(configfile);
+                    XmlElement addNode = (XmlElement)configDoc.SelectSingleNode(@"configuration/appSettings/add[@key='" + key + @"']");
+                    if (null != addNode)
+                    {
+                        return addNode.GetAttribute(@"value");
+                    }
+                }
+            }
+            catch (Exception ex1)
+            {
+                WriteToLog(@"Exception while ReadValueFromConfig for " + product + @": " + configfile);
+                WriteToLog(@"Exception message: " + ex1.Message);
+            }
+            return String.Empty;
+        }
+
+        /// <summary>
+        /// Sets a value such as "Culture" or "Region" in the application's configuration file,
+        /// adding the key, and the file itself, when they are missing.
+        /// </summary>
+        public static Boolean WriteValueToConfig(String apppath, String product, String basename, String value, String key)
+        {
+            String configfile = GetConfigFileName(apppath, basename);
+            try
+            {
+                XmlDocument configDoc = new XmlDocument();
+                configDoc.XmlResolver = null;
+                if (File.Exists(configfile))
+                {
+                    configDoc.Load(configfile);
+                }
+                XmlElement configNode = (XmlElement)configDoc.SelectSingleNode(@"configuration") ?? (XmlElement)configDoc.AppendChild(configDoc.CreateElement(@"configuration"));
+                XmlElement settingsNode = (XmlElement)configNode.SelectSingleNode(@"appSettings") ?? (XmlElement)configNode.AppendChild(configDoc.CreateElement(@"appSettings"));
+                XmlElement addNode = (XmlElement)settingsNode.SelectSingleNode(@"add[@key='" + key + @"']");
+                if (null == addNode)
+                {
+                    addNode = (XmlElement)settingsNode.AppendChild(configDoc.CreateElement(@"add"));
+                    addNode.SetAttribute(@"key", key);
+                }
+                addNode.SetAttribute(@"value", value);
+                configDoc.Save(configfile);
+                return true;
+            }
+            catch (Exception ex1)
+            {
+                WriteToLog(@"Exception while WriteValueToConfig for " + product + @": " + configfile);
+                WriteToLog(@"Exception message: " + ex1.Message);
+            }
+            return false;
         }
 
         /// <summary>

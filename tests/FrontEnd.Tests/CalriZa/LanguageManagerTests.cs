@@ -10,35 +10,35 @@ namespace FrontEnd.Tests.CalriZa
         [Fact]
         public void ResolvesTagOfSelectedLanguage()
         {
-            LanguageManager.setSelLang("en-US", null);
-            Assert.Equal("en-US", LanguageManager.getSelLang().languageCode);
-            Assert.Equal("Next", LanguageManager.resolveText("Next"));
-            Assert.Contains(LanguageManager.getNativeNameFromLangCode("en-US"), LanguageManager.getLangs());
+            LanguageManager.SetSelLang("en-US", null);
+            Assert.Equal("en-US", LanguageManager.GetSelLang().languageCode);
+            Assert.Equal("Next", LanguageManager.ResolveText("Next"));
+            Assert.Contains(LanguageManager.GetNativeNameFromLangCode("en-US"), LanguageManager.GetLangs());
         }
 
         [Fact]
         public void UnknownTagGivesEmptyText()
         {
-            LanguageManager.setSelLang("en-US", null);
-            Assert.Equal(string.Empty, LanguageManager.resolveText("NoSuchTag"));
+            LanguageManager.SetSelLang("en-US", null);
+            Assert.Equal(string.Empty, LanguageManager.ResolveText("NoSuchTag"));
         }
 
         [Fact]
         public void NativeNameAndCodeMapBothWays()
         {
-            string name = LanguageManager.getNativeNameFromLangCode("en-US");
+            string name = LanguageManager.GetNativeNameFromLangCode("en-US");
             Assert.False(string.IsNullOrEmpty(name));
-            Assert.Equal("en-US", LanguageManager.getLangCodeFromNativeName(name));
-            Assert.Equal(string.Empty, LanguageManager.getLangCodeFromNativeName("Klingon"));
-            Assert.Equal(string.Empty, LanguageManager.getNativeNameFromLangCode("xx-XX"));
+            Assert.Equal("en-US", LanguageManager.GetLangCodeFromNativeName(name));
+            Assert.Equal(string.Empty, LanguageManager.GetLangCodeFromNativeName("Klingon"));
+            Assert.Equal(string.Empty, LanguageManager.GetNativeNameFromLangCode("xx-XX"));
         }
 
         [Fact]
         public void UnknownLanguageCodeKeepsSelection()
         {
-            LanguageManager.setSelLang("en-US", null);
-            LanguageManager.setSelLang("xx-XX", null);
-            Assert.Equal("en-US", LanguageManager.getSelLang().languageCode);
+            LanguageManager.SetSelLang("en-US", null);
+            LanguageManager.SetSelLang("xx-XX", null);
+            Assert.Equal("en-US", LanguageManager.GetSelLang().languageCode);
         }
 
         [Theory]
@@ -53,7 +53,7 @@ namespace FrontEnd.Tests.CalriZa
             try
             {
                 Thread.CurrentThread.CurrentUICulture = new CultureInfo(uiCulture);
-                Assert.Equal(expected, LanguageManager.getOSLangMapping());
+                Assert.Equal(expected, LanguageManager.GetOSLangMapping());
             }
             finally
             {
