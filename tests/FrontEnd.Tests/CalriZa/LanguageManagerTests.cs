@@ -1,4 +1,7 @@
+using System;
+using System.Collections;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using CalriZa;
 using Xunit;
@@ -58,6 +61,55 @@ namespace FrontEnd.Tests.CalriZa
             finally
             {
                 Thread.CurrentThread.CurrentUICulture = saved;
+            }
+        }
+
+        [Fact]
+        public void ChecksInstallerAndAppLanguages()
+        {
+            ArrayList applangs = new ArrayList { "de-DE", "en-US" };
+            Assert.True(LanguageManager.IsValidInstallerLang("en-US"));
+            Assert.False(LanguageManager.IsValidInstallerLang("de-DE"));   // no German translation embedded
+            Assert.True(LanguageManager.IsValidAppLang("de-DE", applangs));
+            Assert.False(LanguageManager.IsValidAppLang("fr-FR", applangs));
+            Assert.Equal("de-DE", LanguageManager.GetLangCodeFromCodeList(LanguageManager.GetNativeNameFromLangCode("de-DE"), applangs));
+            Assert.Equal(string.Empty, LanguageManager.GetLangCodeFromCodeList(LanguageManager.GetNativeNameFromLangCode("fr-FR"), applangs));
+        }
+
+        [Fact]
+        public void SelectedLanguageIsWrittenToAFile()
+        {
+            LanguageManager.SetSelLang("en-US", null);
+            string file = LanguageManager.GetSelLangFullPath();
+            Assert.True(Path.IsPathRooted(file));
+            Assert.Contains("<Next Content=\"Next\"", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void CultureAndRegionRoundTripThroughAppConfig()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "LmTest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                Assert.Equal(string.Empty, LanguageManager.ReadValueFromConfig(dir, "APP", "App Base", "Culture"));
+                File.WriteAllText(Path.Combine(dir, "App Base.exe.config"), "<configuration><startup/><appSettings><add key=\"Other\" value=\"1\"/></appSettings></configuration>");
+
+                Assert.True(LanguageManager.WriteValueToConfig(dir, "APP", "App Base", "de-DE", "Culture"));
+                Assert.True(LanguageManager.WriteValueToConfig(dir, "APP", "App Base", "276", "Region"));
+                Assert.True(LanguageManager.WriteValueToConfig(dir, "APP", "App Base", "ja-JP", "Culture"));
+                Assert.Equal("ja-JP", LanguageManager.ReadValueFromConfig(dir, "APP", "App Base", "Culture"));
+                Assert.Equal("276", LanguageManager.ReadValueFromConfig(dir, "APP", "App Base", "Region"));
+                Assert.Equal("1", LanguageManager.ReadValueFromConfig(dir, "APP", "App Base", "Other"));
+
+                // A new application folder gets a fresh file.
+                Assert.True(LanguageManager.WriteValueToConfig(dir, "APP", "New", "en-US", "Culture"));
+                Assert.Equal("en-US", LanguageManager.ReadValueFromConfig(dir, "APP", "New", "Culture"));
+                Assert.False(LanguageManager.WriteValueToConfig(Path.Combine(dir, "missing"), "APP", "New", "en-US", "Culture"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }
