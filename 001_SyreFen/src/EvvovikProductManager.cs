@@ -52,6 +52,9 @@ namespace SyreFen
         /// </summary>
         public string InstallDir { get; set; } = string.Empty;
 
+        /// <summary>
+        /// Set by the installer; the removals go by InstallDir and InstallRootCADCAM.
+        /// </summary>
         public string InstallRoot { get; set; } = string.Empty;
 
         /// <summary>
@@ -76,7 +79,7 @@ namespace SyreFen
         public bool DeleteAppDataFolders { get; set; }
 
         /// <summary>
-        /// Set by the installer to false; no removal here adds the LicenseManager.
+        /// Set by the installer (to false); RemoveObsoleteLicenseManager works without it.
         /// </summary>
         public bool AddLicenseManager { get; set; }
 
