@@ -18,10 +18,10 @@ namespace PInvoke
     /// </summary>
     public enum HttpVerbs
     {
-      GET     = 0,
-      DELETE  = 1,
-      POST    = 2,
-      PUT     = 3
+      Get     = 0,
+      Delete  = 1,
+      Post    = 2,
+      Put     = 3
     }
     #endregion Public Types
 
@@ -98,7 +98,7 @@ namespace PInvoke
     /// </summary>
     protected void Register(Action<object, HandlerEventArgs> messageHandlerReceived, HttpVerbs httpVerbs, Register.HandlerPriority priority = PInvoke.Register.HandlerPriority.Normal)
     {
-      // The verb name, e.g. "POST", becomes the key matched against the incoming message type.
+      // The verb name, e.g. "Post", becomes the key matched against the incoming message type.
       _listRegisterHandlers.Add(new Register(messageHandlerReceived, priority, httpVerbs.ToString()));
     }
 
