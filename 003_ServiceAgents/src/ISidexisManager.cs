@@ -1,10 +1,11 @@
+using System;
 using Dto;
 using System.Collections.Generic;
 using NLog;
 
 namespace ServiceAgents
 {
-    public interface ISidexisManager
+    public interface ISidexisManager : IDisposable
     {
         string GetPdataDirectory(string id);
 

@@ -15,7 +15,7 @@ namespace ServiceAgents
         static ISidexisManager _sidexisManager;
 
         public ServiceAgentSironaServer(ISidexisManager sidexisManager)
-            : base(new ServiceAgentChannel(typeof(CDtoSironaServer), typeof(ServiceAgentSironaServer)))
+            : base(new ServiceAgentChannel(typeof(CDtoEvvovikServer), typeof(ServiceAgentSironaServer)))
         {
             _sidexisManager = sidexisManager;
             Register(OnMessageGetReceived, HttpVerbs.Get, PInvoke.Register.HandlerPriority.Normal);
@@ -23,7 +23,7 @@ namespace ServiceAgents
 
         void OnMessageGetReceived(object sender, HandlerEventArgs e)
         {
-            IDtoSironaServer sirona = new CDtoSironaServer();
+            IDtoEvvovikServer sirona = new CDtoEvvovikServer();
             sirona.IsReachable = IsReachable();
             Send(sirona);
         }

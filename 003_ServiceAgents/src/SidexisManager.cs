@@ -11,14 +11,6 @@ using NLog;
 
 namespace ServiceAgents
 {
-    public interface ISidexisManager: IDisposable
-    {
-        int LastErrorCode { get; }
-        bool IsReachable();
-        bool IsSidexisAvailable(bool mustDiscovern);
-        string GetPdataDirectory(string id);
-    }
-
     /// <summary>
     /// Finds the imaging server, reads the default tenant and serves patient requests over the web
     /// API. It keeps one cached answer at a time.

@@ -7,7 +7,7 @@
  * Bind(agent, callback)          keeps the callback per agent name.
  * InvokeMessage(agent, type, xml) takes an agent's reply and prints "agent type xml" to stdout.
  * GetDiscoveryData(data)          fills the discovery data from the environment:
- *     SERVICEGATEWAY_SERVER_IP (127.0.0.1), SERVICEGATEWAY_SERVER_PORT (8732),
+ *     PATIENTSERVER_IP (127.0.0.1), PATIENTSERVER_PORT (8732),
  *     SERVICEGATEWAY_AUTOMODE (0), SERVICEGATEWAY_MCAST_IP (""), SERVICEGATEWAY_MCAST_PORT (0),
  *     SERVICEGATEWAY_TIMEOUT (3000 ms).
  * Serve()                         reads request lines "AgentName Verb Payload" from the file named by
@@ -146,10 +146,10 @@ static void SetAddress(char16_t *target, const char *address)
 int GetDiscoveryData(DiscoveryData *data)
 {
     memset(data, 0, sizeof *data);
-    SetAddress(data->ServerIp, Setting("SERVICEGATEWAY_SERVER_IP", "127.0.0.1"));
+    SetAddress(data->ServerIp, Setting("PATIENTSERVER_IP", "127.0.0.1"));
     SetAddress(data->McastAddr, Setting("SERVICEGATEWAY_MCAST_IP", ""));
     data->AutoMode = atoi(Setting("SERVICEGATEWAY_AUTOMODE", "0")) != 0;
-    data->ServerPort = atoi(Setting("SERVICEGATEWAY_SERVER_PORT", "8732"));
+    data->ServerPort = atoi(Setting("PATIENTSERVER_PORT", "8732"));
     data->McastPort = atoi(Setting("SERVICEGATEWAY_MCAST_PORT", "0"));
     data->Timeout = atoi(Setting("SERVICEGATEWAY_TIMEOUT", "3000"));
     return 1;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Dto;
+using ServiceAgents;
 
 namespace ApplicationGateway
 {
@@ -27,12 +28,24 @@ namespace ApplicationGateway
         }
 
         /// <summary>
-        /// Creates the agents and sends the command line; the caller keeps the returned agents.
+        /// Creates the agents, those of 003 over one SidexisManager, and sends the command line;
+        /// the caller keeps the returned agents.
         /// </summary>
         public static List<object> Start(string[] args)
         {
+            var sidexisManager = new SidexisManager();
             var commandLineArgs = new ServiceAgentCommandLineArgs();
-            var agents = new List<object> { commandLineArgs };
+            var agents = new List<object>
+            {
+                sidexisManager,
+                new ServiceAgentStatus(),
+                new ServiceAgentDateTime(),
+                new ServiceAgentSironaServer(sidexisManager),
+                new ServiceAgentPatientManager(sidexisManager),
+                new ServiceAgentPatientData(sidexisManager),
+                new ServiceAgentPatientDataList(sidexisManager),
+                commandLineArgs
+            };
             commandLineArgs.Send(ToCommandLineArgs(args));
             return agents;
         }

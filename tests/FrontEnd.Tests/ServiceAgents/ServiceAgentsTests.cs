@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using Dto;
+using FrontEnd.Tests.PInvoke;
+using global::PInvoke;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace FrontEnd.Tests.ServiceAgents
+{
+    /// <summary>
+    /// The patient server stand-in on its default loopback address, holding three patients added
+    /// before any agent asks: Erika Exist (card C-EXIST), Nora Named, Zoe Adler.
+    /// </summary>
+    public class PatientServerFixture : IDisposable
+    {
+        public readonly global::PatientServer.PatientServer Server = new global::PatientServer.PatientServer();
+        public readonly List<string> SeededIds = new List<string>();
+
+        public PatientServerFixture()
+        {
+            Server.Start();
+            using (var client = new HttpClient(new HttpClientHandler { UseProxy = false }))
+            {
+                foreach (var patient in new[] { "Erika Exist 1970-01-02 C-EXIST", "Nora Named 1975-03-04 ", "Zoe Adler 1990-07-08 " })
+                {
+                    var fields = patient.Split(' ');
+                    var json = new JObject { { "FirstName", fields[0] }, { "LastName", fields[1] }, { "BirthDate", fields[2] }, { "CardId", fields[3] } };
+                    var response = client.PutAsync("http://127.0.0.1:8732/sironaserver/api/tenants/817bb19c-95cb-40f3-9501-b7baa1d35cc5/patient",
+                                                   new StringContent(json.ToString(), Encoding.UTF8, "application/json")).Result;
+                    SeededIds.Add((string)JObject.Parse(response.Content.ReadAsStringAsync().Result)["Id"]);
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            Server.Stop();
+        }
+    }
+
+    /// <summary>
+    /// Requests go in through the native gateway stand-in to the agents the start creates; the
+    /// reply is what the stand-in received.
+    /// </summary>
+    [Collection("NativeGateway")]
+    public class ServiceAgentsTests : IClassFixture<PatientServerFixture>, IDisposable
+    {
+        private readonly PatientServerFixture _server;
+        private readonly List<object> _agents = global::ApplicationGateway.Program.Start(new string[0]);
+
+        public ServiceAgentsTests(PatientServerFixture server)
+        {
+            _server = server;
+        }
+
+        public void Dispose()
+        {
+            GC.KeepAlive(_agents);
+        }
+
+        private static T Request<T>(string agent, string verb, IDto dto)
+        {
+            var before = NativeGateway.InvokeCount();
+            Assert.Equal(1, NativeGateway.Dispatch(agent, verb, dto == null ? "" : MessageSerializer.Serialize(dto, false)));
+            Assert.Equal(before + 1, NativeGateway.InvokeCount());
+            Assert.Equal(agent, NativeGateway.Agent);
+            return Assert.IsType<T>(MessageSerializer.Deserialize(NativeGateway.Type, NativeGateway.Message, false));
+        }
+
+        private static CDtoPatientData Create(string firstName, string lastName)
+        {
+            var patient = new CDtoPatientData { FirstName = firstName, LastName = lastName, BirthDate = "1980-05-17" };
+            return Request<CDtoPatientData>("ServiceAgentPatientData", "Put", patient);
+        }
+
+        [Fact]
+        public void ServerIsReachable()
+        {
+            Assert.True(Request<CDtoEvvovikServer>("ServiceAgentSironaServer", "Get", null).IsReachable);
+        }
+
+        [Fact]
+        public void DateTimeComesFromTheLocalService()
+        {
+            var dateTime = Request<CDtoDateTime>("ServiceAgentDateTime", "Get", null);
+            Assert.InRange(dateTime.DateTime, DateTime.Now.AddMinutes(-1), DateTime.Now);
+            Assert.Equal(dateTime.DateTime.ToShortDateString(), dateTime.Date);
+        }
+
+        [Fact]
+        public void CreatePatientSplitsTheDoctorAndFixesTheBirthDate()
+        {
+            var patient = new CDtoPatientData { FirstName = "Max", LastName = "Create", BirthDate = "1850-01-01", CardId = "C-NEW" };
+            patient.AttendingDoctor.LastName = "Anna Maria Berg";
+
+            var saved = Request<CDtoPatientData>("ServiceAgentPatientData", "Put", patient);
+
+            Assert.False(string.IsNullOrEmpty(saved.Id));
+            Assert.Equal("Create", saved.LastName);
+            Assert.Equal("Anna", saved.AttendingDoctor.FirstName);
+            Assert.Equal("Maria Berg", saved.AttendingDoctor.LastName);
+            Assert.Equal(DateTime.Now.ToShortDateString(), saved.BirthDate);
+        }
+
+        [Fact]
+        public void CreateRefusesAnExistingCardIdOrNameAndBirthDate()
+        {
+            Assert.Equal(103, Request<CDtoError>("ServiceAgentPatientData", "Put", new CDtoPatientData { FirstName = "Other", LastName = "Person", BirthDate = "1960-01-01", CardId = "C-EXIST" }).Id);
+            Assert.Equal(105, Request<CDtoError>("ServiceAgentPatientData", "Put", new CDtoPatientData { FirstName = "Nora", LastName = "Named", BirthDate = "1975-03-04" }).Id);
+        }
+
+        [Fact]
+        public void PatientById()
+        {
+            var created = Create("Paula", "ById");
+
+            var found = Request<CDtoPatientData>("ServiceAgentPatientData", "Get", new CDtoPatientData { Id = created.Id });
+
+            Assert.Equal("Paula", found.FirstName);
+            Assert.Equal("ById", found.LastName);
+        }
+
+        [Fact]
+        public void PatientByUnknownIdOrWithoutIdIsAnError()
+        {
+            Assert.Equal(1, Request<CDtoError>("ServiceAgentPatientData", "Get", new CDtoPatientData { Id = "no-such-id" }).Id);
+            Assert.Equal(107, Request<CDtoError>("ServiceAgentPatientData", "Get", null).Id);
+        }
+
+        [Fact]
+        public void ChangePatientOrTheServersErrorForAnUnknownId()
+        {
+            var created = Create("Carl", "Change");
+            created.FirstName = "Carla";
+
+            Assert.Equal("Carla", Request<CDtoPatientData>("ServiceAgentPatientData", "Post", created).FirstName);
+
+            created.Id = "no-such-id";
+            var error = Request<CDtoError>("ServiceAgentPatientData", "Post", created);
+            Assert.Equal(102, error.Id);
+            Assert.Contains("no-such-id", error.ErrorText);
+        }
+
+        [Fact]
+        public void ListPageIsSortedByName()
+        {
+            var page = Request<CDtoPatientDataList>("ServiceAgentPatientDataList", "Get", new CDtoPatientHead { PageSize = 3, PageIndex = 0 });
+
+            Assert.Equal(new[] { "Adler", "Exist", "Named" }, page.PatientDataList.Select(p => p.LastName));
+        }
+
+        [Fact]
+        public void ListFilteredByCardId()
+        {
+            var filter = new CDtoPatientDataList();
+            filter.PatientDataList.Add(new CDtoPatientData { CardId = "C-EXIST", FirstName = "Ignored" });
+
+            var found = Request<CDtoPatientDataList>("ServiceAgentPatientDataList", "Get", filter);
+
+            Assert.Equal("Erika", Assert.Single(found.PatientDataList).FirstName);
+        }
+
+        [Fact]
+        public void PatientManagerGivesDataDirectoryOrAvailabilityForAnEmptyPayload()
+        {
+            var id = _server.SeededIds[0];
+            var directory = Request<CDtoPatientManager>("ServiceAgentPatientManager", "Get", new CDtoPatientData { Id = id }).PdataDirectory;
+            Assert.EndsWith(id, directory);
+            Assert.NotEqual(id, directory);
+
+            Assert.True(Request<CDtoPatientManager>("ServiceAgentPatientManager", "Get", null).IsPatientManagerAvailable);
+        }
+
+        [Fact]
+        public void ServerNotReachable()
+        {
+            Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", "1");
+            try
+            {
+                Assert.False(Request<CDtoEvvovikServer>("ServiceAgentSironaServer", "Get", null).IsReachable);
+                Assert.Equal(6, Request<CDtoError>("ServiceAgentPatientData", "Put", new CDtoPatientData { FirstName = "No", LastName = "Server" }).Id);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", null);
+            }
+        }
+    }
+}
