@@ -19,6 +19,7 @@ namespace SiCommonPortalController
     public object GuiControl { get; set; }
 
     public string PortalClientId { get; set; }
+    public string ProgramId { get; set; }
     public SiEPortalClientType ClientType { get; set; }
     public bool IsInBackground { get; set; }
   }

@@ -379,7 +379,7 @@ namespace SiCommonPortalController
             else
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigInt " + key);
-                return SiCPortalRegistryHelper.GetConfigInt(scope, "ConnectPortal", key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
         }
 
@@ -399,7 +399,7 @@ namespace SiCommonPortalController
                 // The registry fallback writes to the same "ConnectPortal" section that
                 // GetConfigInt reads from, so a value set here is read back there when no host
                 // callbacks are subscribed.
-                SiCPortalRegistryHelper.SetConfigInt(scope, "ConnectPortal", key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigInt((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
             SiCPortalLogger.Instance.LeaveCall("Start SetConfigInt " + key);
         }
@@ -422,7 +422,7 @@ namespace SiCommonPortalController
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigString " + key);
 
-                return SiCPortalRegistryHelper.GetConfigString(scope, "ConnectPortal", key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
         }
 
@@ -436,7 +436,7 @@ namespace SiCommonPortalController
             }
             else
             {
-                SiCPortalRegistryHelper.SetConfigString(scope, "ConnectPortal", key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigString((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
             SiCPortalLogger.Instance.LeaveCall("Start setConfigString " + key);
         }
@@ -457,7 +457,7 @@ namespace SiCommonPortalController
             else
             {
                 SiCPortalLogger.Instance.LeaveCall("Start GetConfigBool " + key);
-                return SiCPortalRegistryHelper.GetConfigBool(scope, "ConnectPortal", key, defaultValue);
+                return SiCPortalRegistryHelper.GetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
         }
         #endregion

@@ -56,7 +56,7 @@ namespace SiCommonPortalController
             }
             else
             {
-                SiCPortalRegistryHelper.SetConfigBool(scope, "ConnectPortal", key, defaultValue);
+                SiCPortalRegistryHelper.SetConfigBool((SiCPortalRegistryHelper.SiERegistryScope)scope, "ConnectPortal", key, defaultValue);
             }
             SiCPortalLogger.Instance.LeaveCall("Start SetConfigBool " + key);
         }
@@ -165,17 +165,17 @@ namespace SiCommonPortalController
         /// step menu item is triggered, but the portal itself implements it
         /// </summary>
         /// <param name="obj"></param>
-        [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId = "SiControls.Msg.SiCQuestionOkCancel(System.String)")]
+        [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId = "FenraNo.Msg.SiCQuestionOkCancel(System.String)")]
         private async Task onOwnStepMenuItemFunctionAsync(object obj)
         {
             // Anything that is not a step menu item is ignored.
-            var item = obj as SiCPortalStepMenuItem;
+            var item = obj is SiEPortalStepMenuItemFunction function ? new SiCPortalStepMenuItem { Type = function } : obj as SiCPortalStepMenuItem;
             if (item == null)
             {
                 return;
             }
 
-            switch (item.Function)
+            switch (item.Type)
             {
                 case SiEPortalStepMenuItemFunction.PORTAL_MENU_FUNCTION_HELP:
                     SiCPortalHelpLinker.ShowHelpOverview();
@@ -186,7 +186,7 @@ namespace SiCommonPortalController
                     if (SiCPortalLoginManager.Instance.LoggedIn)
                         SiCPortalLoginManager.Instance.executeLogout(true);
                     else
-                        FenraNo.Msg.SiCQuestionOkCancel(SiCLanguageManager.TranslateString("Portal_NoUserAlreadyLoggedOff",
+                        new FenraNo.Msg.SiCQuestionOkCancel(SiCLanguageManager.TranslateString("Portal_NoUserAlreadyLoggedOff",
                              "Portal_NoUserAlreadyLoggedOff"));
                     break;
                 // New-window and tooltip requests are accepted but do nothing here.
@@ -255,7 +255,7 @@ namespace SiCommonPortalController
         /// step menu item is triggered
         /// </summary>
         /// <param name="itemFunction">the function which should be executed</param>
-        public async Task DoClientStepMenuItemFunctionAsync(SiEPortalStepMenuItemFunction itemFunction)
+        public async Task DoAllClientsStepMenuItemFunctionAsync(SiEPortalStepMenuItemFunction itemFunction)
         {
             RetryOnSessionExpiredMethod(async () =>
             {
@@ -276,7 +276,7 @@ namespace SiCommonPortalController
         /// <param name="callingClientType">the calling clienttype</param>
         /// <param name="clientType">the client type</param>
         /// <returns>tast</returns>
-        public async Task OnShowOrderAsync(object order, SiEPortalClientType callingClientType,
+        public async Task OnShowOrderInClientAsync(object order, SiEPortalClientType callingClientType,
             SiEPortalClientType clientType)
         {
             SiCPortalLogger.Instance.EnterCall("Start to PortalClient: ShowOrder");
@@ -302,7 +302,7 @@ namespace SiCommonPortalController
         /// Start import REC51 File
         /// </summary>
         /// <param name="receiveOrderData">Portal receiveOrder data model</param>
-        public async Task DoSendReceiveOrderAsync(SiCPortalReceiveOrder receiveOrderData)
+        public async Task DoImportREC51FileAsync(SiCPortalReceiveOrder receiveOrderData)
         {
             await RetryOnSessionExpiredMethodAsync(async () =>
             {
@@ -599,7 +599,7 @@ namespace SiCommonPortalController
 
             // The callback writes the user's choice into messageResult. The result is read right
             // after this call returns.
-            OnWorkstationMessage(siSPortalMessageBoxData, x => { messageResult = x.eResult; });
+            OnWorkstationMessage(siSPortalMessageBoxData, new Action<SiSPortalMessageBoxData>(x => { messageResult = x.eResult; }));
 
             return messageResult ==
                    SiSPortalMessageBoxData.EPortalMessageBoxResult.PM_YES;
@@ -637,8 +637,7 @@ namespace SiCommonPortalController
         /// <returns>every client agreed to close or not</returns>
         public async Task<List<SiEPortalRequestToDestroyResponse>> OnPortalCloseRequestAsync(bool closeForced, bool disconnectFromServer, SiEPortalClientType clientType)
         {
-            List<SiEPortalRequestToDestroyResponse> responseList = new List<SiEPortalRequestToDestroyResponse>();
-            return responseList;
+            return await RequestToDestroyOtherClientsAsync(closeForced, disconnectFromServer, clientType);
         }
 
         /// <summary>
@@ -653,7 +652,7 @@ namespace SiCommonPortalController
                 // The background flag is cleared before anything else so the client is no longer
                 // treated as running in the background.
                 portalClientData.IsInBackground = false;
-                ag(SiEPortalVisibilityMode.PORTAL_HIDDEN, clientType);
+                OnVisibilityChange(SiEPortalVisibilityMode.PORTAL_HIDDEN, clientType);
 
                 if (clientType == SiEPortalClientType.CLIENT_TYPE_CAD)
                 {

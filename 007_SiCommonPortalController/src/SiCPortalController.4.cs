@@ -40,7 +40,7 @@ namespace SiCommonPortalController
                     case SiEPortalClientType.eOrder:
                         // The order restored here is the one stored on the client data when a
                         // configuration start last succeeded.
-                        await CreateOrderAsync(clientData.Order);
+                        await DoClientCreateOrderAsync(clientData.Order);
                         break;
                     case SiEPortalClientType.eConfiguration:
                         await SendConfigurationEntryPointAsync(new SiEPortalConfigurationEntry());

@@ -21,7 +21,7 @@ namespace SiCommonPortalController
 		/// </summary>
 		/// <param name="orderToSend"></param>
 		/// <returns></returns>
-		private async Task<bool> DoClientCreateOrderAsync(SiCommonPortalInterface.PortalOrder.SiCPortalOrder orderToSend)
+		private async Task<bool> doClientCreateOrderInClient1Async(SiCommonPortalInterface.PortalOrder.SiCPortalOrder orderToSend)
 		{
 			bool success = false;
 			SiCPortalLogger.Instance.EnterCall("Start to PortalClient DoClientCreateOrder");
@@ -60,7 +60,7 @@ namespace SiCommonPortalController
 			return success;
 		}
 
-		private async Task DoClientStepMenuItemFunctionAsync(Object obj)
+		public async Task DoClientStepMenuItemFunctionAsync(Object obj)
 		{
 			// Throws InvalidCastException when obj is not a boxed SiEPortalStepMenuItemFunction.
 			SiEPortalStepMenuItemFunction itemFunction = (SiEPortalStepMenuItemFunction)obj;
@@ -68,7 +68,7 @@ namespace SiCommonPortalController
 			await DoClientStepMenuItemFunctionAsync(itemFunction);
 		}
 
-		private async Task DoClientStepMenuItemFunctionAsync(SiEPortalStepMenuItemFunction itemFunction)
+		public async Task DoClientStepMenuItemFunctionAsync(SiEPortalStepMenuItemFunction itemFunction)
 		{
 			if ( stepMenuClient != null ) 
 			{
@@ -94,7 +94,7 @@ namespace SiCommonPortalController
 		/// <param name="order">the order to be presented</param>
 		/// <param name="callingClientType">in case of PortalClient.REQUEST_RECEIVE_ORDER &amp; PortalClient_HANDLE_ORDER the PortalMenuClient need that information</param>
 		/// <param name="clientType">the request clientType: CheckInClient or MainMethodClient</param>
-		private async Task OnShowOrderAsync(object order, SiEPortalClientType callingClientType, SiEPortalClientType clientType)
+		public async Task OnShowOrderAsync(object order, SiEPortalClientType callingClientType, SiEPortalClientType clientType)
 		{
 			try
 			{
@@ -187,7 +187,7 @@ namespace SiCommonPortalController
 				if ( receiveOrderData != null &&
 					receiveOrderData.m_eOrderRequest != SiEPortal3DModelStatus.MODEL_STATUS_NOT_LOADED
 					)
-					await this.Preview3DModelStatusChangedAsync(receiveOrderData.m_eOrderRequest);
+					await this.Preview3DModelStatusChanged(receiveOrderData.m_eOrderRequest);
 				
 				try
 				{

@@ -1,6 +1,6 @@
 using Microsoft.Win32;
 using SiCommonPortalInterface;
-using SiControls.Diagnostics;
+using FenraNo.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -36,7 +36,7 @@ namespace SiCommonPortalController
       return canClose;
     }
 
-    public async Task<bool> DeleteClientAsync(SiCPortalControlData data)
+    public async Task<bool> DeleteClientByModeAsync(SiCPortalControlData data)
     {
       SiEPortalClientType clientType = ConvertClientModeToType(data.m_infoConfigGui.m_ePortalClientModus);
       SiCPortalClientData clientData = getRunningPortalClient(clientType);

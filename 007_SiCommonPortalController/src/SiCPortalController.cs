@@ -19,6 +19,7 @@ namespace SiCommonPortalController
         /// <param name="productInfo">The product info.</param>
         public SiCPortalController(SiCPortalControlData.SiSPortalComProductInfo productInfo)
         {
+            SiCPortalLogin.SiCPortalLoginManager.Instance.LogoutExecuted += onLogoutExecuted;
             // A failure anywhere here is only logged, so the controller is still built, just
             // without the update step, the registry base path or the date-time client.
             try
@@ -501,7 +502,7 @@ namespace SiCommonPortalController
 
                     SiCPortalLogger.Instance.Debug("Load Assembly");
                     SiCPortalAssemblyManager.LoadAssemblyStates LoaderState = AssemblyController.LoadAssembly();
-                    if (LoaderState == SiCPortalAssemblyManager.LoadAssemblyStates.ErrorNone)
+                    if (LoaderState == SiCPortalAssemblyManager.LoadAssemblyStates.Successful)
                     {
                         SiCPortalLogger.Instance.Debug("Load Assembly successful");
                         try

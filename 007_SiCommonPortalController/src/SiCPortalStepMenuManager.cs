@@ -1,8 +1,8 @@
 using SiCommonPortalController.StepMenu;
 using SiCommonPortalInterface;
 
-using SiControls.Position;
-using SiControls.StepMenu;
+using FenraNo.Position;
+using FenraNo.StepMenu;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
-using SiControls.Position;
-using SiControls.StepMenu;
+using FenraNo.Position;
+using FenraNo.StepMenu;
 using System.Windows;
 using SiCommonPortalInterface;
 
