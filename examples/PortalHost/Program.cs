@@ -59,6 +59,7 @@ namespace PortalHost
       Console.WriteLine("Show order: done");
       await controller.DoSendReceiveOrderAsync(new SiCPortalReceiveOrder { m_eOrderRequest = SiEPortal3DModelStatus.PORTAL_3DMODEL_AVAILABLE });
       Console.WriteLine("Send receive order: done");
+      controller.Initialize(controlData(productInfo, portalFolder, SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_DATE_TIME_SERVICE, "time-1"), environment, null);
       controller.DoSendDateTime(new SiCPortalDateTimeData());
 
       controller.SetConfigString(SiEPortalConfigScope.User, "LastOrder", "4711");

@@ -123,6 +123,7 @@ namespace Evvovik.PortalClient
     public Task DoUserLoginAsync(SiCPortalUserLoginData userLoginData)
     {
       loggedInUser = userLoginData;
+      UnreadMessagesReceived?.Invoke(orders.Count);
       return Task.FromResult(0);
     }
 

@@ -39,6 +39,8 @@ namespace FrontEnd.Tests.SiCommonPortalController
             controller.OnSendDateTimeResponse += (message, data) => hostLog.Add("date " + message);
             controller.UnreadMessages += count => hostLog.Add("unread " + count);
             controller.OnRequestClosePortal += id => hostLog.Add("close " + id);
+            controller.OnSendConfigurationResponse += (message, id) => hostLog.Add("configuration " + message + " " + id);
+            controller.OnSendChatResponse += message => hostLog.Add("chat " + message);
             controller.RegisterRequestPortalVisibilityHandler((mode, type) => { hostLog.Add("visibility " + (int)mode + " " + type); return Task.FromResult(0); });
             return controller;
         }
@@ -81,7 +83,7 @@ namespace FrontEnd.Tests.SiCommonPortalController
         }
 
         [Fact]
-        public void InitializeReplacesBrokenPlugInWithFallbackCopy()
+        public void LoaderReplacesBrokenPlugInWithFallbackCopy()
         {
             File.Delete(Path.Combine(portalFolder, PlugIn));
             File.WriteAllText(Path.Combine(portalFolder, PlugIn), "not an assembly");
@@ -211,6 +213,55 @@ namespace FrontEnd.Tests.SiCommonPortalController
             controller.DoSendDateTime(new SiCPortalDateTimeData());
 
             Assert.Contains("date eDateTimeMessageDone", hostLog);
+        }
+    
+        [Fact]
+        public async Task LoginReachesTheOtherClients()
+        {
+            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, "cad-1"),
+                controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_IMPORT_REC51, "lab-1"));
+
+            await controller.DoUserLoginAsync(new SiCPortalUserLoginData { UserName = "dr.who" }, SiEPortalClientType.CLIENT_TYPE_CAD);
+            await controller.DoUserLoginAsync(new SiCPortalUserLoginData { UserName = "dr.who" }, SiEPortalClientType.CLIENT_TYPE_CAD);
+
+            Assert.Single(hostLog, line => line.StartsWith("unread"));
+        }
+
+        [Fact]
+        public async Task ConfigurationAndChatEntryPointsStartTheirClients()
+        {
+            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_STL51, "config-1"),
+                controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_LAUNCHPAD, "chat-1"));
+
+            Assert.Equal(SiEPortalConfigurationMessage.eGuiClosed, await controller.SendConfigurationEntryPointAsync(new SiEPortalConfigurationEntry()));
+            Assert.Equal(SiEPortalChatMessage.eChatClosed, await controller.SendChatEntryPointAsync(new SiEPortalChatEntry()));
+            Assert.Contains("configuration eGuiClosed config-1", hostLog);
+            Assert.Contains("chat eChatClosed", hostLog);
+        }
+
+        [Fact]
+        public void LabCaseAndPreviewGoToHost()
+        {
+            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_IMPORT_REC51, "lab-1"));
+
+            controller.OnOpenCaseFile("case.dxd", "4711");
+            controller.OnRequest3DModelVisibility(SiEPortalVisibilityMode.ePortalVisibilityVisibleInactive, "crown.stl");
+
+            Assert.Equal(new[] { "receive message eReceiveOrderMessageLoadCase lab-1", "visibility 1 " + SiEPortalClientType.CLIENT_TYPE_IMPORT_REC51,
+                "visibility 1 " + SiEPortalClientType.CLIENT_TYPE_IMPORT_REC51, "receive message eReceiveOrderMessagePreview3DModel lab-1" },
+                hostLog.Where(line => line.StartsWith("receive message") || line.StartsWith("visibility")));
+        }
+
+        [Fact]
+        public async Task HidingAClientClosesItButNotTheChat()
+        {
+            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, "cad-1"),
+                controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_LAUNCHPAD, "chat-1"));
+
+            await controller.OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.eHidden, SiEPortalClientType.eChat);
+            await controller.OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.eHidden, SiEPortalClientType.CLIENT_TYPE_CAD);
+
+            Assert.Equal(new[] { "close cad-1" }, hostLog.Where(line => line.StartsWith("close")));
         }
     }
 }
