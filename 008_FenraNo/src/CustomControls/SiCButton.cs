@@ -1,5 +1,4 @@
-using SiControls.CircleLogic;
-using SiControls.Helpers;
+using FenraNo.Helpers;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

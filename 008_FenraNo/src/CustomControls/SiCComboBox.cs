@@ -8,6 +8,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using PritaTia.Behavior;
+using FenraNo.Helpers;
 
 namespace FenraNo.CustomControls
 {

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Data;
 using FenraNo.Converter;
+using FenraNo.CustomControls.ServiceElement;
 
 namespace FenraNo.CustomControls
 {
@@ -219,7 +220,7 @@ namespace FenraNo.CustomControls
          }
 
          // The style pattern is always taken from the column and can't be bound per row.
-         SiCDataGridHelper.SyncColumnProperty(this, toggleButton, SiCToggleButton.StylePatternProperty, SiCDataGridButtonColumn.StylePatternProperty);
+         SiCDataGridHelper.SyncColumnProperty(this, toggleButton, SiCToggleButton.StylePatternProperty, StylePatternProperty);
          Binding FGBinding = new Binding(TextElement.ForegroundProperty.Name);
          FGBinding.Mode = BindingMode.OneWay;
          // The button follows the foreground of its DataGridCell, so selection and highlight

@@ -1,5 +1,5 @@
 using System;
-namespace FenraNo.CustomControls
+namespace FenraNo.CustomControls.ServiceElement
 {
     using System.ComponentModel;
     using System.Windows;

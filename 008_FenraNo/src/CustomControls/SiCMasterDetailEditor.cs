@@ -393,12 +393,10 @@ namespace FenraNo.CustomControls
         /// </summary>
         private static void DataContextPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            // This runs only when the sender is both this editor and a ListBox. In that case the
-            // typed DataContext value is copied into the ListBox's own DataContext. In every other
-            // case, setting DataContext changes nothing else.
-            if (sender is SiCMasterDetailEditor && sender is ListBox)
+            // The typed DataContext value is copied into the control's own inherited DataContext.
+            if (sender is SiCMasterDetailEditor)
             {
-                var hikineListBox = (ListBox) sender;
+                var hikineListBox = (Control) sender;
                 var hikineCasterDetailEditor = (SiCMasterDetailEditor) sender;
                 hikineListBox.DataContext = hikineCasterDetailEditor.DataContext;
             }

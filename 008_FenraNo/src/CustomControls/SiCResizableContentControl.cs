@@ -1,4 +1,4 @@
-using SiControls.Adorners;
+using FenraNo.Adorners;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

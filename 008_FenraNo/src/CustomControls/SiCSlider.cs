@@ -1,5 +1,4 @@
 using NLog;
-using FenraNo.Utility;
 using System;
 using System.ComponentModel;
 using System.Linq;

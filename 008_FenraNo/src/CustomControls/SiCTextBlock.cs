@@ -1,4 +1,5 @@
 using FenraNo.CustomControls;
+using FenraNo.CustomControls.ServiceElement;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -15,6 +15,7 @@ using WPFLocalizeExtension.Providers;
 using WPFLocalizeExtension.Engine;
 using PritaTia.Behavior;
 using FenraNo.CustomControls.Shapes;
+using FenraNo.Helpers;
 
 namespace FenraNo.CustomControls
 {

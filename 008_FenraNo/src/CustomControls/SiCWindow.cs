@@ -1,4 +1,4 @@
-using SiControls.CoreControls;
+using FenraNo.CoreControls;
 using FenraNo.Manager;
 using System.ComponentModel;
 using System.Windows;
