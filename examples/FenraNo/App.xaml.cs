@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace FenraNoExample
+{
+    public partial class App : Application
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace PritaTiaBehaviorExample
+{
+    public partial class App : Application
+    {
+    }
+}
