@@ -19,9 +19,6 @@ namespace SyreFen
         /// <summary>Engine, command line and exit code of this run.</summary>
         public static BootstrapperCore.Model Model { get; private set; }
 
-        /// <summary>The installer window; closing it ends the dispatcher started by Run.</summary>
-        public static InstallationView View { get; private set; }
-
         /// <summary>True for /quiet or /passive (Burn's display level) and for /noui.</summary>
         public static bool IsSilentMode { get; set; }
 
@@ -72,9 +69,11 @@ namespace SyreFen
             viewModel.InstallationViewModel.Refresh();
             SpinWait.SpinUntil(() => viewModel.InstallationViewModel.DetectCompleted, 4000);
 
-            View = new InstallationView(viewModel);
-            Model.WindowHandle = new WindowInteropHelper(View).EnsureHandle();
-            View.Show();
+            InstallationView view = new InstallationView(viewModel);
+            // Closing the window ends the dispatcher (see the window's constructor).
+            viewModel.InstallationViewModel.CloseView = () => view.Dispatcher.Invoke(new Action(view.Close));
+            Model.WindowHandle = new WindowInteropHelper(view).EnsureHandle();
+            view.Show();
             Dispatcher.Run();
 
             Engine.Log(LogLevel.Verbose, "BA: Quit with " + Model.Result);

@@ -55,8 +55,11 @@ namespace SyreFen
             InstallCommand = new RelayCommand(() => Plan(LaunchAction.Install));
             UninstallCommand = new RelayCommand(() => Plan(LaunchAction.Uninstall));
             CancelCommand = new RelayCommand(Cancel);
-            CloseCommand = new RelayCommand(() => BootstrapperApp.View.Dispatcher.Invoke(new Action(() => BootstrapperApp.View.Close())));
+            CloseCommand = new RelayCommand(() => CloseView());
         }
+
+        /// <summary>Closes the installer window; set by BootstrapperApp.Run.</summary>
+        public Action CloseView { get; set; }
 
         public string BundleUniqueID { get; set; }
 
