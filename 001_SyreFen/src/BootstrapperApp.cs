@@ -64,6 +64,9 @@ namespace SyreFen
             }
             Engine.Log(LogLevel.Verbose, "BA: Run, action=" + Command.Action + ", display=" + Command.Display);
 
+            // No WPF Application runs in the Burn host: relative pack URIs (the window's resources/*.png) resolve against this assembly.
+            System.Windows.Application.ResourceAssembly = typeof(BootstrapperApp).Assembly;
+
             RootViewModel viewModel = new RootViewModel(this);
             // The window's constructor reads the detected features and related bundles.
             viewModel.InstallationViewModel.Refresh();
