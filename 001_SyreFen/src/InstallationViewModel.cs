@@ -37,9 +37,6 @@ namespace SyreFen
         {
             this.root = root;
             this.bootstrapper = bootstrapper;
-            // This installer has no change or repair page: started that way it uninstalls.
-            ForceUninstall = bootstrapper.Command.Action == LaunchAction.Modify || bootstrapper.Command.Action == LaunchAction.Repair;
-
             bootstrapper.DetectBegin += (sender, e) => { LocalFeatures = 0; relatedBAUninstallIDs.Clear(); };
             bootstrapper.DetectRelatedBundle += (sender, e) => relatedBAUninstallIDs.Add(e.ProductCode);
             bootstrapper.DetectMsiFeature += (sender, e) => { if (e.State == FeatureState.Local) LocalFeatures++; };
@@ -223,7 +220,7 @@ namespace SyreFen
             root.Canceled = true;
             if (!IsApplying)
             {
-                BootstrapperApp.Model.Result = unchecked((int)0x800704C7); // HRESULT of ERROR_CANCELLED
+                BootstrapperApp.Model.Result = unchecked((int)0x80070642); // HRESULT of ERROR_INSTALL_USEREXIT, Burn's code for a run the user ended
                 CloseCommand.Execute(null);
             }
         }
