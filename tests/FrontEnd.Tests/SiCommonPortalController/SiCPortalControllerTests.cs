@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -26,23 +27,43 @@ namespace FrontEnd.Tests.SiCommonPortalController
         private static readonly string portalFolder = Path.Combine(controllerFolder, "ConnectPortal");
         private static readonly SiCPortalControlData.SiSPortalComProductInfo product = new SiCPortalControlData.SiSPortalComProductInfo { m_sProduct = "CEREC", m_sVersion = "5.2" };
 
-        private readonly List<string> hostLog = new List<string>();
+        // The plug-in raises some callbacks on worker threads.
+        private readonly ConcurrentQueue<string> hostLog = new ConcurrentQueue<string>();
 
         private SiCPortalController createController()
         {
-            var controller = new SiCPortalController(product);
+            // The start-up date/time client is removed through the constructing thread's context once
+            // it is done: run that removal where it is posted and wait for it, as a host's UI thread would.
+            var startUp = new PostedContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(startUp);
+            SiCPortalController controller;
+            try { controller = new SiCPortalController(product); }
+            finally { SynchronizationContext.SetSynchronizationContext(previous); }
+            startUp.Done.Wait(5000);
             controller.OnAddStepMenuItem += item => { };
-            controller.GetPortalConfigString += (scope, key, defaultValue) => { hostLog.Add("config " + key); return defaultValue; };
-            controller.OnSendOrderResponse += (message, id) => hostLog.Add("order " + message + " " + id);
-            controller.OnSendReceiveOrderResponse += (message, id) => hostLog.Add("receive " + message + " " + id);
-            controller.OnSendReceiveOrderMessageResponse += (message, id, file, number) => hostLog.Add("receive message " + message + " " + id);
-            controller.OnSendDateTimeResponse += (message, data) => hostLog.Add("date " + message);
-            controller.UnreadMessages += count => hostLog.Add("unread " + count);
-            controller.OnRequestClosePortal += id => hostLog.Add("close " + id);
-            controller.OnSendConfigurationResponse += (message, id) => hostLog.Add("configuration " + message + " " + id);
-            controller.OnSendChatResponse += message => hostLog.Add("chat " + message);
-            controller.RegisterRequestPortalVisibilityHandler((mode, type) => { hostLog.Add("visibility " + (int)mode + " " + type); return Task.FromResult(0); });
+            controller.GetPortalConfigString += (scope, key, defaultValue) => { hostLog.Enqueue("config " + key); return defaultValue; };
+            controller.OnSendOrderResponse += (message, id) => hostLog.Enqueue("order " + message + " " + id);
+            controller.OnSendReceiveOrderResponse += (message, id) => hostLog.Enqueue("receive " + message + " " + id);
+            controller.OnSendReceiveOrderMessageResponse += (message, id, file, number) => hostLog.Enqueue("receive message " + message + " " + id);
+            controller.OnSendDateTimeResponse += (message, data) => hostLog.Enqueue("date " + message);
+            controller.UnreadMessages += count => hostLog.Enqueue("unread " + count);
+            controller.OnRequestClosePortal += id => hostLog.Enqueue("close " + id);
+            controller.OnSendConfigurationResponse += (message, id) => hostLog.Enqueue("configuration " + message + " " + id);
+            controller.OnSendChatResponse += message => hostLog.Enqueue("chat " + message);
+            controller.RegisterRequestPortalVisibilityHandler((mode, type) => { hostLog.Enqueue("visibility " + (int)mode + " " + type); return Task.FromResult(0); });
             return controller;
+        }
+
+        private sealed class PostedContext : SynchronizationContext
+        {
+            public readonly ManualResetEventSlim Done = new ManualResetEventSlim();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                callback(state);
+                Done.Set();
+            }
         }
 
         private static SiCPortalControlData controlData(SiCPortalControlData.SiEPortalClientModus mode, string clientId)
@@ -181,7 +202,7 @@ namespace FrontEnd.Tests.SiCommonPortalController
             await controller.DoClientCreateOrderAsync(new SiCPortalOrder());
             controller.OnShowMessageBox += (box, reply) =>
             {
-                hostLog.Add("ask " + box.eType);
+                hostLog.Enqueue("ask " + box.eType);
                 box.eResult = SiSPortalMessageBoxData.EPortalMessageBoxResult.PM_YES;
                 reply.DynamicInvoke(box);
             };
