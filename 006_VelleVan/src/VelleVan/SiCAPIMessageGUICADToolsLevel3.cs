@@ -1,9 +1,5 @@
 using System;
 using VelleVan.Consts;
-using Si.Framework.Community;
-using Si.Framework.Logger;
-using Si.Framework.Common.Interfaces;
-using Si.Presentation;
 using NLog;
 
 /* #PROTECTED_REGION ID(_SiCAPIMessageGUICADToolsLevel3.cs.preamble) ENABLED START */

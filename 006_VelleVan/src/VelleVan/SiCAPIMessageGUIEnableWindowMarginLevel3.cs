@@ -1,10 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using VelleVan.Consts;
-using Si.Framework.Community;
-using Si.Framework.Logger;
-using Si.Framework.Common.Interfaces;
-using Si.Presentation;
 using NLog;
 
 /* #PROTECTED_REGION ID(_SiCAPIMessageGUIEnableWindowMarginLevel3.cs.preamble) ENABLED START */
