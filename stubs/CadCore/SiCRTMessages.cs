@@ -40,7 +40,7 @@ public struct ToolInfoNative { public int eMessage; public byte bVisible; public
 public unsafe struct SMarginToolListMsgData { public int m_nCount; public ToolInfoNative* m_pTools; }
 public unsafe struct MarginToolListNative { public int m_nCount; public ToolInfoNative* m_pTools; }
 public unsafe struct SToolListMsgData { public int m_nCount; public ToolInfoNative* m_pTools; }
-public struct SiSShowLiveImageParams { public int m_tsShow; public int m_iMaxHeight; public int m_iMaxWidth; }
+public struct SiSShowLiveImageParams { public SiCTristate m_tsShow; public int m_iMaxHeight; public int m_iMaxWidth; }
 public unsafe struct SiSDeviceInfo { public uint uiSerialNumber; public fixed char sName[64]; public int eDeviceType; }
 public unsafe struct SiSNewMillInfoParams { public int eInfo; public fixed char sTitle[64]; public fixed char sDetail[128]; public uint uiButtons; }
 public struct SiSNewMillUpdateProgressParams { public uint uiSerialNumber; public double dProgress; public double dElapsedTime; public double dTotalTime; }
@@ -50,7 +50,7 @@ public unsafe struct SiSRestorationElementSelectionCtrlInitMsgData { public int 
 public unsafe struct RestorationUpdateInfoNative { public fixed char sRestorationElementID[64]; public int eVisible; public int eActive; public int eSelected; }
 public unsafe struct SiSRestorationCreatedUpdateData { public int m_nCount; public RestorationUpdateInfoNative* m_pElements; }
 public unsafe struct NativeBlock32BX { public int m_nCount; public RestorationUpdateInfoNative* m_pElements; }
-public unsafe struct SiSSetValueMsgData { public int eDataObject; public uint uiDataTypes; public int iVal; public fixed char sVal[64]; public byte bVal; public int tsVal; public double dVal; }
+public unsafe struct SiSSetValueMsgData { public int eDataObject; public uint uiDataTypes; public int iVal; public fixed char sVal[64]; public byte bVal; public SiCTristate tsVal; public double dVal; }
 public struct SiSMessageGUIMenuReply { }
 
 // Messages from the CAPI to the GUI.

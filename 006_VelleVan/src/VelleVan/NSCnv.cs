@@ -9,19 +9,10 @@ namespace VelleVan
   /// </summary>
   public static unsafe class NSCnv
   {
-    /// <summary>
-    /// Native three-state value: 0 is not set, a positive value yes, a negative value no.
-    /// </summary>
-    public static bool? toCS(int tsValue)
-    {
-      if (tsValue == 0) return null;
-      return tsValue >= 0;
-    }
-
     public static Consts.SiSShowLiveImageParams toCS(SiSShowLiveImageParams* pData)
     {
       Consts.SiSShowLiveImageParams data = new Consts.SiSShowLiveImageParams();
-      data.m_bShow = toCS(pData->m_tsShow);
+      data.m_bShow = Module1.ConvertTriStateToNullableBool(&pData->m_tsShow);
       data.m_iMaxHeight = pData->m_iMaxHeight;
       data.m_iMaxWidth = pData->m_iMaxWidth;
       return data;

@@ -131,7 +131,7 @@ namespace VelleVan
           l_Data.ValueData.iVal = l_Message->iVal;
           l_Data.ValueData.sVal = new string(l_Message->sVal);
           l_Data.ValueData.bVal = l_Message->bVal != 0;
-          l_Data.ValueData.tsVal = NSCnv.toCS(l_Message->tsVal);
+          l_Data.ValueData.tsVal = Module1.ConvertTriStateToNullableBool(&l_Message->tsVal);
           l_Data.ValueData.dVal = l_Message->dVal;
           ((MsgDelegate)GetDelegate())(l_Data);
         }
