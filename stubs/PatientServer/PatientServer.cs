@@ -1,9 +1,8 @@
 // Stand-in for the imaging/patient server that SidexisManager talks to, and for the local date/time
 // service ServiceAgentDateTime asks (http://localhost:8733/PatientData/DateTime). Not shipped.
-// Patients are kept in memory as the JSON the clients send. Settings (environment):
-//   PATIENTSERVER_IP (127.0.0.1), PATIENTSERVER_PORT (8732), PATIENTSERVER_DATETIME_PORT (8733),
-//   PATIENTSERVER_TENANT (the tenant registered for every application), PATIENTSERVER_PDATA (root of
-//   the patients' data directories).
+// Patients are kept in memory as the JSON the clients send, under the default tenant SidexisManager
+// asks for. Settings (environment):
+//   PATIENTSERVER_IP (127.0.0.1), PATIENTSERVER_PORT (8732), PATIENTSERVER_DATETIME_PORT (8733).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,8 +27,8 @@ namespace PatientServer
         public PatientServer()
         {
             _root = string.Format("http://{0}:{1}/sironaserver/api", Setting("PATIENTSERVER_IP", "127.0.0.1"), Setting("PATIENTSERVER_PORT", "8732"));
-            _tenant = Setting("PATIENTSERVER_TENANT", "817bb19c-95cb-40f3-9501-b7baa1d35cc5");
-            _pdata = Setting("PATIENTSERVER_PDATA", Path.Combine(Path.GetTempPath(), "PDATA"));
+            _tenant = "817bb19c-95cb-40f3-9501-b7baa1d35cc5";
+            _pdata = Path.Combine(Path.GetTempPath(), "PDATA");
             _listener.Prefixes.Add(_root + "/");
             _listener.Prefixes.Add(string.Format("http://localhost:{0}/PatientData/", Setting("PATIENTSERVER_DATETIME_PORT", "8733")));
         }

@@ -1,8 +1,6 @@
 namespace Dto
 {
-  using System;
   using System.Collections.Generic;
-  using System.Runtime.Serialization;
   using System.Xml;
   using System.Xml.Schema;
   using System.Xml.Serialization;
@@ -11,17 +9,8 @@ namespace Dto
   /// Dictionary that XmlSerializer and the data contract serializers can write: each entry becomes
   /// &lt;item&gt;&lt;key&gt;…&lt;/key&gt;&lt;value&gt;…&lt;/value&gt;&lt;/item&gt;.
   /// </summary>
-  [Serializable]
   public class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TValue>, IXmlSerializable
   {
-    public SerializableDictionary()
-    {
-    }
-
-    protected SerializableDictionary(SerializationInfo info, StreamingContext context) : base(info, context)
-    {
-    }
-
     public XmlSchema GetSchema()
     {
       return null;
