@@ -168,7 +168,7 @@ namespace SiCommonPortalController
         [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId = "FenraNo.Msg.SiCQuestionOkCancel(System.String)")]
         private async Task onOwnStepMenuItemFunctionAsync(object obj)
         {
-            // Anything that is not a step menu item is ignored.
+            // Anything that is neither a step menu item nor a step menu function is ignored.
             var item = obj is SiEPortalStepMenuItemFunction function ? new SiCPortalStepMenuItem { Type = function } : obj as SiCPortalStepMenuItem;
             if (item == null)
             {

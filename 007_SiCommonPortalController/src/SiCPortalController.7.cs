@@ -162,7 +162,6 @@ namespace SiCommonPortalController
       portalClient.UserLogin += DoUserLoginAsync;
       portalClient.OpenCaseFile += OnOpenCaseFile;
       portalClient.Request3DModelVisibility += OnRequest3DModelVisibility;
-      portalClient.VisibilityChange += OnVisibilityChange;
       portalClient.RequestPortalVisibility += OnRequestPortalVisibilityAsync;
       portalClient.PortalCloseRequest += OnPortalCloseRequestAsync;
       portalClient.ClosePortal += OnClosePortal;
@@ -207,7 +206,6 @@ namespace SiCommonPortalController
       portalClient.UserLogin -= DoUserLoginAsync;
       portalClient.OpenCaseFile -= OnOpenCaseFile;
       portalClient.Request3DModelVisibility -= OnRequest3DModelVisibility;
-      portalClient.VisibilityChange -= OnVisibilityChange;
       portalClient.RequestPortalVisibility -= OnRequestPortalVisibilityAsync;
       portalClient.PortalCloseRequest -= OnPortalCloseRequestAsync;
       portalClient.ClosePortal -= OnClosePortal;

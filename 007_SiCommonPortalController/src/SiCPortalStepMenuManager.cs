@@ -15,7 +15,8 @@ namespace SiCommonPortalController
   public static class SiCPortalStepMenuManager
   {
     // The WPF step menu model is created when the manager is first used, not when a method that
-    // names the manager is compiled, so a host that runs its own step menu never creates it.
+    // names the manager is compiled, so initializing a client for a host that handles
+    // OnAddStepMenuItem does not create it.
     static SiCPortalStepMenuManager() { }
 
     public readonly static SiCPortalStepMenuModel StepMenuProxy = new SiCPortalStepMenuModel

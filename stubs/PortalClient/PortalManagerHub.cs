@@ -14,16 +14,9 @@ namespace Evvovik.PortalClient
   {
     private readonly List<object> orders = new List<object>();
     private SiCPortalControlData controlData;
-    private SiCPortalEnvironmentData environmentData;
     private object guiContainer;
     private SiCPortalUserLoginData loggedInUser;
     private string webServiceUrl;
-
-    public SiEPortalVisibilityMode VisibilityMode { get; private set; }
-    public SiEPortalCaseStatus CaseStatus { get; private set; }
-    public SiEPortalOrderStatus OrderStatus { get; private set; }
-    public SiEPortal3DModelStatus ModelStatus { get; private set; }
-    public bool ShowOrderEnabled { get; private set; }
 
     private string clientId
     {
@@ -33,7 +26,6 @@ namespace Evvovik.PortalClient
     public void Initialize(SiCPortalControlData controlData, SiCPortalEnvironmentData environmentData, Guid instanceId, object guiContainer)
     {
       this.controlData = controlData;
-      this.environmentData = environmentData;
       this.guiContainer = guiContainer;
       webServiceUrl = GetConfigString?.Invoke(SiEPortalConfigScope.System, "WebServiceURL", "");
       LogInfo?.Invoke("PortalClient initialized in mode " + controlData.m_infoConfigGui.m_ePortalClientModus + ", service " + webServiceUrl, null, "Initialize", null, 0);
@@ -88,30 +80,27 @@ namespace Evvovik.PortalClient
       return guiContainer;
     }
 
+    // The stand-in has no view and no portal session: the visibility, the environment, the case,
+    // order and 3D model status and the show-order flag change nothing in it.
     public void SetVisibilityMode(SiEPortalVisibilityMode mode)
     {
-      VisibilityMode = mode;
     }
 
     public Task SetEnvironmentDataAsync(SiCPortalEnvironmentData environmentData)
     {
-      this.environmentData = environmentData;
       return Task.FromResult(0);
     }
 
     public void CaseStatusChanged(SiEPortalCaseStatus status)
     {
-      CaseStatus = status;
     }
 
     public void OrderStatusChanged(SiEPortalOrderStatus status)
     {
-      OrderStatus = status;
     }
 
     public Task Preview3DModelStatusChangedAsync(SiEPortal3DModelStatus status)
     {
-      ModelStatus = status;
       return Task.FromResult(0);
     }
 
@@ -160,7 +149,6 @@ namespace Evvovik.PortalClient
 
     public Task SetShowOrderFlagAsync(bool showOrderEnabled)
     {
-      ShowOrderEnabled = showOrderEnabled;
       return Task.FromResult(0);
     }
 
@@ -210,7 +198,6 @@ namespace Evvovik.PortalClient
     public event Func<SiCPortalUserLoginData, SiEPortalClientType, Task> UserLogin;
     public event Action<string, string> OpenCaseFile;
     public event Action<SiEPortalVisibilityMode, string> Request3DModelVisibility;
-    public event Action<SiEPortalVisibilityMode, SiEPortalClientType> VisibilityChange;
     public event Func<SiEPortalVisibilityMode, SiEPortalClientType, Task> RequestPortalVisibility;
     public event Func<bool, bool, SiEPortalClientType, Task<List<SiEPortalRequestToDestroyResponse>>> PortalCloseRequest;
     public event Action<SiEPortalClientType> ClosePortal;

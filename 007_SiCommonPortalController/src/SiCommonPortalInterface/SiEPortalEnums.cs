@@ -110,7 +110,6 @@ namespace SiCommonPortalInterface
 
   public enum SiEPortalCaseInfoMessage
   {
-    eCaseInfoMessageDone,
   }
 
   public enum SiEPortalDateTimeMessage

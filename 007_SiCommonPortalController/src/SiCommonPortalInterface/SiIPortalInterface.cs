@@ -70,7 +70,6 @@ namespace SiCommonPortalInterface
     event Func<SiCPortalUserLoginData, SiEPortalClientType, Task> UserLogin;
     event Action<string, string> OpenCaseFile;
     event Action<SiEPortalVisibilityMode, string> Request3DModelVisibility;
-    event Action<SiEPortalVisibilityMode, SiEPortalClientType> VisibilityChange;
     event Func<SiEPortalVisibilityMode, SiEPortalClientType, Task> RequestPortalVisibility;
     event Func<bool, bool, SiEPortalClientType, Task<List<SiEPortalRequestToDestroyResponse>>> PortalCloseRequest;
     event Action<SiEPortalClientType> ClosePortal;
