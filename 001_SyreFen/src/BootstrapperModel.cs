@@ -42,7 +42,5 @@ namespace BootstrapperApp.Model
         {
             SyreFen.BootstrapperApp.Model.Engine.CloseSplashScreen();
         }
-
-        public static Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Engine.Variables<string> StringVariables => SyreFen.BootstrapperApp.Model.Engine.StringVariables;
     }
 }

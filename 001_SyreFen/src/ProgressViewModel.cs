@@ -9,7 +9,6 @@ namespace SyreFen
     /// </summary>
     public class ProgressViewModel : PropertyNotifyBase
     {
-        private readonly RootViewModel root;
         private int progress;
         private int cacheProgress;
         private int executeProgress;
@@ -17,7 +16,6 @@ namespace SyreFen
 
         public ProgressViewModel(RootViewModel root, BootstrapperApplication bootstrapper)
         {
-            this.root = root;
             ProgressPhases = 1;
             bootstrapper.ApplyPhaseCount += (sender, e) => ProgressPhases = e.PhaseCount;
             bootstrapper.CacheAcquireProgress += (sender, e) =>
