@@ -63,11 +63,6 @@ namespace WPFLocalizeExtension.Providers
         public string Assembly { get; private set; }
         public string Dictionary { get; private set; }
         public string Key { get; private set; }
-
-        public override string ToString()
-        {
-            return String.Join(":", new[] { Assembly, Dictionary, Key }).TrimStart(':');
-        }
     }
 
     /// <summary>

@@ -11,29 +11,13 @@ namespace FenraNo.Adorners
     /// </summary>
     public class SiCResizeAdorner : Adorner
     {
-        public static readonly DependencyProperty HorizontalResizeModesProperty = SiCResizeChrome.HorizontalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner), new FrameworkPropertyMetadata(SiEHorizontalResizeModes.Right));
+        // The chrome's own mode properties: SiCResizableContentControl binds them on the adorner,
+        // and the adorner hands them on to its chrome.
+        public static readonly DependencyProperty HorizontalResizeModesProperty = SiCResizeChrome.HorizontalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner));
 
-        public static readonly DependencyProperty VerticalResizeModesProperty = SiCResizeChrome.VerticalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner), new FrameworkPropertyMetadata(SiEVerticalResizeModes.Bottom));
+        public static readonly DependencyProperty VerticalResizeModesProperty = SiCResizeChrome.VerticalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner));
 
-        public static readonly DependencyProperty DiagonalResizeModesProperty = SiCResizeChrome.DiagonalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner), new FrameworkPropertyMetadata(SiEDiagonalResizeModes.BottomRight));
-
-        public SiEHorizontalResizeModes HorizontalResizeModes
-        {
-            get { return (SiEHorizontalResizeModes)GetValue(HorizontalResizeModesProperty); }
-            set { SetValue(HorizontalResizeModesProperty, value); }
-        }
-
-        public SiEVerticalResizeModes VerticalResizeModes
-        {
-            get { return (SiEVerticalResizeModes)GetValue(VerticalResizeModesProperty); }
-            set { SetValue(VerticalResizeModesProperty, value); }
-        }
-
-        public SiEDiagonalResizeModes DiagonalResizeModes
-        {
-            get { return (SiEDiagonalResizeModes)GetValue(DiagonalResizeModesProperty); }
-            set { SetValue(DiagonalResizeModesProperty, value); }
-        }
+        public static readonly DependencyProperty DiagonalResizeModesProperty = SiCResizeChrome.DiagonalResizeModesProperty.AddOwner(typeof(SiCResizeAdorner));
 
         private readonly SiCResizeChrome _chrome;
 
@@ -41,9 +25,8 @@ namespace FenraNo.Adorners
             : base(adornedElement)
         {
             _chrome = new SiCResizeChrome { ElementToResize = adornedElement as FrameworkElement };
-            _chrome.SetBinding(SiCResizeChrome.HorizontalResizeModesProperty, new System.Windows.Data.Binding("HorizontalResizeModes") { Source = this });
-            _chrome.SetBinding(SiCResizeChrome.VerticalResizeModesProperty, new System.Windows.Data.Binding("VerticalResizeModes") { Source = this });
-            _chrome.SetBinding(SiCResizeChrome.DiagonalResizeModesProperty, new System.Windows.Data.Binding("DiagonalResizeModes") { Source = this });
+            foreach (DependencyProperty mode in new[] { HorizontalResizeModesProperty, VerticalResizeModesProperty, DiagonalResizeModesProperty })
+                _chrome.SetBinding(mode, new System.Windows.Data.Binding { Path = new PropertyPath(mode), Source = this });
             AddVisualChild(_chrome);
         }
 
