@@ -25,4 +25,11 @@ internal partial class Module1 {
         to.isSelected = ConvertTriStateToNullableBool(&from->isSelected);
         to.m_bHighlight = from->m_bHighlight != 0;
     }
+
+    /// <summary>
+    /// The managed menu data of a native menu reply; no reply gives null.
+    /// </summary>
+    internal static unsafe VelleVan.Consts.SiSMessageGUIMenuData ToManagedMenuData(SiSMessageGUIMenuReply* pReply) {
+        return pReply == null ? null : new VelleVan.Consts.SiSMessageGUIMenuData();
+    }
 }

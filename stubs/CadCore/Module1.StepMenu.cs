@@ -16,9 +16,4 @@ internal partial class Module1
     {
         return *ppReply;
     }
-
-    internal static unsafe VelleVan.Consts.SiSMessageGUIMenuData ToManagedMenuData(SiSMessageGUIMenuReply* pReply)
-    {
-        return pReply == null ? null : new VelleVan.Consts.SiSMessageGUIMenuData();
-    }
 }

@@ -16,21 +16,16 @@ public abstract class context_node_base
 }
 
 /// <summary>
-/// Keeps the values converted for native calls alive until it is disposed; disposing it frees
-/// the nodes it owns, once.
+/// Context of the values converted for native calls; the code here converts none through it, so
+/// disposing it only marks it disposed.
 /// </summary>
 public sealed class marshal_context : IDisposable
 {
-    private readonly System.Collections.Generic.List<IDisposable> m_nodes = new System.Collections.Generic.List<IDisposable>();
-
     public bool IsDisposed { get; private set; }
 
     public void Dispose()
     {
-        if (IsDisposed) return;
         IsDisposed = true;
-        for (int i = m_nodes.Count - 1; i >= 0; i--) m_nodes[i].Dispose();
-        m_nodes.Clear();
     }
 }
 

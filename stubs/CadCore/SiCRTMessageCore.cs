@@ -153,24 +153,11 @@ public static unsafe class SiCRTMessageCore
         Record(new SiCRTPostedMessage { Message = sMessage, Data = data });
     }
 
-    public static void Send(string sMessage, object data)
-    {
-        Record(new SiCRTPostedMessage { Message = sMessage, IsSend = true, Data = data });
-    }
-
     private static void Record(SiCRTPostedMessage posted)
     {
         lock (s_Lock)
         {
             Posted.Add(posted);
         }
-    }
-
-    /// <summary>Writes value into a NUL-terminated fixed char buffer, cut to fit.</summary>
-    public static void SetString(char* pDest, int nCapacity, string value)
-    {
-        int n = Math.Min((value ?? "").Length, nCapacity - 1);
-        for (int i = 0; i < n; i++) pDest[i] = value[i];
-        pDest[n] = '\0';
     }
 }

@@ -28,8 +28,8 @@ namespace SiVControl
 }
 
 // Native enums of the stack messages.
-public enum EWorkflowMessageMapLevel2StackCollect { eWMML2SC_StackElementImport = 1, eWMML2SC_StackElementExport }
-public enum EWorkflowMessageMapLevel2StackDesign { eWMML2M_DUMMYStackDesign = 1 }
+public enum EWorkflowMessageMapLevel2StackCollect { }
+public enum EWorkflowMessageMapLevel2StackDesign { }
 
 // Payloads.
 public struct SiSMessageGUIControlData { public int m_eTarget; public int m_eTargetKind; public uint m_uiTargetID; public int m_eMsgAction; }

@@ -99,11 +99,5 @@ namespace VelleVan
     {
       SiCRTMessageCore.Post(GetMessageName(), rData);
     }
-
-    ////////////////////////////////////////////////////////////////////////////
-    public virtual void Send(T rData)
-    {
-      SiCRTMessageCore.Send(GetMessageName(), rData);
-    }
   }
 }
