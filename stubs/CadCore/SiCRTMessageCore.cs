@@ -153,6 +153,11 @@ public static unsafe class SiCRTMessageCore
         Record(new SiCRTPostedMessage { Message = sMessage, Data = data });
     }
 
+    public static void Send(string sMessage, object data)
+    {
+        Record(new SiCRTPostedMessage { Message = sMessage, IsSend = true, Data = data });
+    }
+
     private static void Record(SiCRTPostedMessage posted)
     {
         lock (s_Lock)

@@ -99,5 +99,11 @@ namespace VelleVan
     {
       SiCRTMessageCore.Post(GetMessageName(), rData);
     }
+
+    ////////////////////////////////////////////////////////////////////////////
+    public virtual void Send(T rData)
+    {
+      SiCRTMessageCore.Send(GetMessageName(), rData);
+    }
   }
 }
