@@ -3,11 +3,16 @@
 // Patients are kept in memory as the JSON the clients send, under the default tenant SidexisManager
 // asks for. Settings (environment):
 //   PATIENTSERVER_IP (127.0.0.1), PATIENTSERVER_PORT (8732), PATIENTSERVER_DATETIME_PORT (8733).
+//   SERVICEGATEWAY_MCAST_IP, SERVICEGATEWAY_MCAST_PORT (both unset: no discovery): the address and
+//   port that the gateway hands out as discovery data. The server answers a UDP "DISCOVER" there
+//   with "ip port" of its own address; a multicast address is joined as a group, any other (such as
+//   127.0.0.1) is listened on as it is.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Newtonsoft.Json;
@@ -22,11 +27,16 @@ namespace PatientServer
         private readonly string _root;
         private readonly string _tenant;
         private readonly string _pdata;
+        private readonly string _discoveryAnswer;
+        private UdpClient _discovery;
         private int _lastId;
 
         public PatientServer()
         {
-            _root = string.Format("http://{0}:{1}/sironaserver/api", Setting("PATIENTSERVER_IP", "127.0.0.1"), Setting("PATIENTSERVER_PORT", "8732"));
+            var ip = Setting("PATIENTSERVER_IP", "127.0.0.1");
+            var port = Setting("PATIENTSERVER_PORT", "8732");
+            _root = string.Format("http://{0}:{1}/sironaserver/api", ip, port);
+            _discoveryAnswer = ip + " " + port;
             _tenant = "817bb19c-95cb-40f3-9501-b7baa1d35cc5";
             _pdata = Path.Combine(Path.GetTempPath(), "PDATA");
             _listener.Prefixes.Add(_root + "/");
@@ -51,11 +61,42 @@ namespace PatientServer
         {
             _listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
+
+            var discoveryAddress = Setting("SERVICEGATEWAY_MCAST_IP", "");
+            var discoveryPort = Setting("SERVICEGATEWAY_MCAST_PORT", "");
+            if (discoveryAddress.Length == 0 || discoveryPort.Length == 0)
+                return;
+            var address = IPAddress.Parse(discoveryAddress);
+            var isGroup = (address.GetAddressBytes()[0] & 0xF0) == 0xE0;
+            _discovery = new UdpClient(new IPEndPoint(isGroup ? IPAddress.Any : address, int.Parse(discoveryPort)));
+            if (isGroup)
+                _discovery.JoinMulticastGroup(address);
+            new Thread(AnswerDiscovery) { IsBackground = true }.Start();
         }
 
         public void Stop()
         {
             _listener.Close();
+            if (_discovery != null)
+                _discovery.Close();
+        }
+
+        private void AnswerDiscovery()
+        {
+            var answer = Encoding.UTF8.GetBytes(_discoveryAnswer);
+            while (true)
+            {
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                try
+                {
+                    if (Encoding.UTF8.GetString(_discovery.Receive(ref from)) == "DISCOVER")
+                        _discovery.Send(answer, answer.Length, from);
+                }
+                catch (Exception exception) when (exception is SocketException || exception is ObjectDisposedException)
+                {
+                    return;
+                }
+            }
         }
 
         private void Serve()

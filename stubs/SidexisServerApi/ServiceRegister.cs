@@ -1,7 +1,7 @@
 // Stand-in for the imaging server's client assembly (Sirona.Server.Api), written from SidexisManager's
 // calls; not shipped. Discovery asks a multicast group by UDP ("DISCOVER") and takes the first answer
-// "ip port". Used only with automatic discovery on (SERVICEGATEWAY_AUTOMODE=1); the server stand-in
-// is found by its address instead.
+// "ip port", which the server stand-in (stubs/PatientServer) gives. Used only with automatic discovery
+// on (SERVICEGATEWAY_AUTOMODE=1); otherwise the server is found by its address.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -44,6 +44,8 @@ namespace Sirona.Server.Api
                     var answer = Encoding.UTF8.GetString(udp.Receive(ref from)).Split(' ');
                     ServerIpAddress = answer[0];
                     ServerPort = int.Parse(answer[1]);
+                    // The found server is the one that WebApiHelper's tenant lookup asks.
+                    WebApiHelper.IsServerReachable(string.Format("http://{0}:{1}/sironaserver/api", ServerIpAddress, ServerPort), AnswerTimeout);
                     using (var route = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
                     {
                         route.Connect(IPAddress.Parse(ServerIpAddress), ServerPort);

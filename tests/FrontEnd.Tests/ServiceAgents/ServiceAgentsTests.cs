@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text;
 using Dto;
 using FrontEnd.Tests.PInvoke;
@@ -22,6 +24,11 @@ namespace FrontEnd.Tests.ServiceAgents
 
         public PatientServerFixture()
         {
+            // The server also answers automatic discovery, on a free loopback port that the gateway
+            // hands out as discovery data.
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                Environment.SetEnvironmentVariable("SERVICEGATEWAY_MCAST_PORT", ((IPEndPoint)probe.Client.LocalEndPoint).Port.ToString());
+            Environment.SetEnvironmentVariable("SERVICEGATEWAY_MCAST_IP", "127.0.0.1");
             Server.Start();
             using (var client = new HttpClient(new HttpClientHandler { UseProxy = false }))
             {
@@ -39,6 +46,8 @@ namespace FrontEnd.Tests.ServiceAgents
         public void Dispose()
         {
             Server.Stop();
+            Environment.SetEnvironmentVariable("SERVICEGATEWAY_MCAST_IP", null);
+            Environment.SetEnvironmentVariable("SERVICEGATEWAY_MCAST_PORT", null);
         }
     }
 
@@ -173,6 +182,25 @@ namespace FrontEnd.Tests.ServiceAgents
             Assert.NotEqual(id, directory);
 
             Assert.True(Request<CDtoPatientManager>("ServiceAgentPatientManager", "Get", null).IsPatientManagerAvailable);
+        }
+
+        [Fact]
+        public void AutomaticDiscoveryFindsTheServer()
+        {
+            Environment.SetEnvironmentVariable("SERVICEGATEWAY_AUTOMODE", "1");
+            // The fixed address points nowhere; only discovery can find the server.
+            Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", "1");
+            try
+            {
+                Assert.True(Request<CDtoEvvovikServer>("ServiceAgentSironaServer", "Get", null).IsReachable);
+                var created = Create("Ada", "Auto");
+                Assert.Equal("Ada", Request<CDtoPatientData>("ServiceAgentPatientData", "Get", new CDtoPatientData { Id = created.Id }).FirstName);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SERVICEGATEWAY_AUTOMODE", null);
+                Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", null);
+            }
         }
 
         [Fact]
