@@ -178,7 +178,7 @@ internal static unsafe partial class Module1
     internal static void ldq(void* p, uint uiFlags) { if ((uiFlags & 1u) != 0) free(p); }
     internal static void ldt(void* p, uint uiFlags) { if ((uiFlags & 1u) != 0) free(p); }
 
-    // Copy helpers of opaque records.
+    // Copy helpers of opaque records: no field of them is read here, so they copy nothing.
     internal static void hnw(void* d, void* source) { }
     internal static void ial(void* d, void* source) { }
     internal static void iar(void* d, void* source) { }
@@ -217,7 +217,7 @@ internal static unsafe partial class Module1
     internal static void juy(void* d, void* source) { }
     internal static void jwa(void* d, void* source) { }
 
-    // Creators: a new record built from the source.
+    // Creators: allocate a new opaque record of the type; the source is not read.
     internal static AiaEntry* kju(void* source) { return (AiaEntry*)malloc((ulong)sizeof(AiaEntry)); }
     internal static AjeEntry* kke(void* source) { return (AjeEntry*)malloc((ulong)sizeof(AjeEntry)); }
     internal static AjnEntry* kkh(void* source) { return (AjnEntry*)malloc((ulong)sizeof(AjnEntry)); }

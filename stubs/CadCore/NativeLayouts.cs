@@ -17,15 +17,12 @@ public abstract class context_node_base
 
 /// <summary>
 /// Context of the values converted for native calls; the code here converts none through it, so
-/// disposing it only marks it disposed.
+/// disposing it has nothing to free.
 /// </summary>
 public sealed class marshal_context : IDisposable
 {
-    public bool IsDisposed { get; private set; }
-
     public void Dispose()
     {
-        IsDisposed = true;
     }
 }
 

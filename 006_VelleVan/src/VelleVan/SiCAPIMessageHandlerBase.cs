@@ -55,6 +55,8 @@ namespace VelleVan
 
     private void Cleanup()
     {
+      // The core must call no proxy of this handler once its native message copy is freed.
+      UnregisterAll();
     }
 
     public static void SetErrorCallback(ErrorEventHandler handler)

@@ -95,6 +95,28 @@ namespace FrontEnd.Tests.VelleVan
         }
 
         [Fact]
+        public void DisposedHandlerIsNoLongerCalledByTheCore()
+        {
+            // A handler type no other test uses: the manager keeps the disposed handler.
+            var cam = Handler<SiCAPIMessageGUIEnableWindowCAMLevel2>();
+            int calls = 0, errors = 0;
+            SiCAPIMessageHandlerBase.SetErrorCallback((sender, e) => errors++);
+            try
+            {
+                cam.Register(new SiCAPIMessageGUIEnableWindowCAMLevel2.MsgDelegate((e, b) => calls++));
+                cam.Dispose();
+
+                Assert.False(SiCRTMessageCore.DeliverEnableWindow("SiCRTMessageGUIEnableWindowCAMLevel2", 1, true));
+            }
+            finally
+            {
+                SiCAPIMessageHandlerBase.SetErrorCallback(null);
+            }
+            Assert.Equal(0, calls);
+            Assert.Equal(0, errors);
+        }
+
+        [Fact]
         public void PostStoresTheElementAndHandsItToTheCore_WrongTypeIsRejected()
         {
             var margin = Handler<SiCAPIMessageGUIEnableWindowMarginLevel3>();

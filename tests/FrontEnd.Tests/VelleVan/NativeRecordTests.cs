@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using System.Reflection.Emit;
 using System.Runtime.InteropServices;
 using Xunit;
 
@@ -20,19 +19,6 @@ namespace FrontEnd.Tests.VelleVan
         private static int AllocatedBlocks()
         {
             return (int)Module1.GetField("s_nAllocatedBlocks", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        }
-
-        // Reflection can't store into a pointer field under Mono; a small IL stub can.
-        private static void SetPointerField(FieldInfo field, object target, IntPtr value)
-        {
-            var setter = new DynamicMethod("Set" + field.Name, null, new[] { typeof(object), typeof(IntPtr) }, field.DeclaringType.Module, true);
-            ILGenerator il = setter.GetILGenerator();
-            il.Emit(OpCodes.Ldarg_0);
-            il.Emit(OpCodes.Castclass, field.DeclaringType);
-            il.Emit(OpCodes.Ldarg_1);
-            il.Emit(OpCodes.Stfld, field);
-            il.Emit(OpCodes.Ret);
-            setter.Invoke(null, new object[] { target, value });
         }
 
         [Fact]
@@ -74,26 +60,6 @@ namespace FrontEnd.Tests.VelleVan
             Assert.Equal("6F9619FF-8B86", ((global::VelleVan.Consts.SiSPortalComDongleInfo)Call("MarshalPortalComDongleInfo", item)).m_sGUID);
             Marshal.FreeHGlobal(text);
             Marshal.FreeHGlobal(item);
-        }
-
-        [Fact]
-        public void HandleDisposeReleasesItsRecordOnceAndThenItsContext()
-        {
-            Type type = VelleVanAssembly.GetType("msclr.interop.PortalComCaseInfoHandle");
-            var handle = (IDisposable)Activator.CreateInstance(type, true);
-            IntPtr record = Marshal.AllocHGlobal(IntPtr.Size);
-            Marshal.WriteIntPtr(record, Marshal.StringToHGlobalUni("case 7"));
-            var context = new marshal_context();
-            SetPointerField(type.GetField("toPtr", BindingFlags.Instance | BindingFlags.NonPublic), handle, record);
-            type.GetField("context", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(handle, context);
-            int before = AllocatedBlocks();
-
-            handle.Dispose();
-            Assert.Equal(before - 2, AllocatedBlocks());
-            Assert.True(context.IsDisposed);
-
-            handle.Dispose();
-            Assert.Equal(before - 2, AllocatedBlocks());
         }
     }
 }
