@@ -1,10 +1,10 @@
 namespace FenraNo.StepMenu
 {
-  /// <summary>
-  /// Priority of a step menu.
-  /// </summary>
-  public enum SiEStepMenuPriorities
-  {
-    Normal
-  }
+    /// <summary>
+    /// Priority of a step menu.
+    /// </summary>
+    public enum SiEStepMenuPriorities
+    {
+        Normal
+    }
 }
