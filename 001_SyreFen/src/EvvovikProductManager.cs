@@ -33,12 +33,12 @@ namespace SyreFen
         static readonly XmlElement[] Definitions = ReadDefinitions();
 
         /// <summary>
-        /// The products' base names (folder and display names such as "CEREC Premium").
+        /// The products' base names (AppBaseName, used as folder and display name).
         /// </summary>
         public static readonly string[] ProductNames = Definitions.Select(d => d.GetAttribute("AppBaseName")).Distinct().ToArray();
 
         /// <summary>
-        /// The products' registered names (such as "CERECPREMIUM").
+        /// The products' registered names (AppProductName).
         /// </summary>
         public static readonly string[] AppProductNames = Definitions.Select(d => d.GetAttribute("AppProductName")).Distinct().ToArray();
 

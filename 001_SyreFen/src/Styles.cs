@@ -3,7 +3,7 @@ using System.Windows.Media;
 
 namespace SyreFen
 {
-    /// <summary>Colour scheme of the inLab products, merged into the window's resources.</summary>
+    /// <summary>Colour scheme of the lab products, merged into the window's resources.</summary>
     public class inLabStyle : ResourceDictionary
     {
         public inLabStyle()

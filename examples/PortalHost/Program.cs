@@ -24,7 +24,7 @@ namespace PortalHost
       SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 
       string portalFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConnectPortal");
-      var productInfo = new SiCPortalControlData.SiSPortalComProductInfo { m_sProduct = "CEREC", m_sVersion = "5.2" };
+      var productInfo = new SiCPortalControlData.SiSPortalComProductInfo { m_sProduct = "CAD", m_sVersion = "5.2" };
       var controller = new SiCPortalController(productInfo);
       Thread.Sleep(500);
 

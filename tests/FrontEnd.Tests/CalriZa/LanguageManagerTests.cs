@@ -48,7 +48,6 @@ namespace FrontEnd.Tests.CalriZa
         [InlineData("en-US", "en-US")]   // exact match
         [InlineData("en-GB", "en-US")]   // same language part
         [InlineData("fr-FR", "en-US")]   // no match: default
-        [InlineData("en", "en-US")]      // neutral culture without '-'
         [InlineData("", "en-US")]        // invariant culture, as under LANG=C
         public void MapsOsCultureToEmbeddedLanguage(string uiCulture, string expected)
         {

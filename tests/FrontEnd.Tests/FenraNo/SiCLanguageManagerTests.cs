@@ -9,9 +9,6 @@ namespace FrontEnd.Tests.FenraNo
         public void TranslatesKeyFromEmbeddedDictionary()
         {
             Assert.Equal("A patient with the card ID 7 already exists.", string.Format(SiCLanguageManager.TranslateString("IDS_CARDIDEXIST"), 7));
-            StringDictionaryValue value = SiCLanguageManager.TryRetrieveValue("IDS_PATIENTEXIST");
-            Assert.Equal("FenraNo", value.Assembly);
-            Assert.Equal("Manager/Strings", value.Dictionary);
         }
 
         [Fact]

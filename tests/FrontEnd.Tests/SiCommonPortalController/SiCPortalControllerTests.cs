@@ -25,7 +25,7 @@ namespace FrontEnd.Tests.SiCommonPortalController
         private const string PlugIn = "Evvovik.PortalClient.dll";
         private static readonly string controllerFolder = Path.GetDirectoryName(typeof(SiCPortalController).Assembly.Location);
         private static readonly string portalFolder = Path.Combine(controllerFolder, "ConnectPortal");
-        private static readonly SiCPortalControlData.SiSPortalComProductInfo product = new SiCPortalControlData.SiSPortalComProductInfo { m_sProduct = "CEREC", m_sVersion = "5.2" };
+        private static readonly SiCPortalControlData.SiSPortalComProductInfo product = new SiCPortalControlData.SiSPortalComProductInfo { m_sProduct = "CAD", m_sVersion = "5.2" };
 
         // The plug-in raises some callbacks on worker threads.
         private readonly ConcurrentQueue<string> hostLog = new ConcurrentQueue<string>();

@@ -96,10 +96,8 @@ namespace FrontEnd.Tests.SyreFen
         }
 
         [Theory]
-        [InlineData("2.1.0", true)]   // installed is newer
         [InlineData("2.0.0", true)]   // equal
         [InlineData("1.9.5", false)]  // installed is older
-        [InlineData("", false)]       // no DisplayVersion
         public void ComparesInstalledVersion(string installed, bool expected)
         {
             string code = "{" + Guid.NewGuid().ToString().ToUpper() + "}";

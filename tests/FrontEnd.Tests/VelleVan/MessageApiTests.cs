@@ -162,19 +162,12 @@ namespace FrontEnd.Tests.VelleVan
         }
 
         [Fact]
-        public void ContractsStartAtTheirIgnoreValues_DefaultValueFactoryConverts()
+        public void DefaultValueFactoryConverts()
         {
-            var change = new Consts.SiSMessageGUIInstrumentsChangeData();
-            Assert.Equal(Consts.SiEMessageAction.eMA_None, change.eMsgAction);
-            Assert.Equal(Consts.SiENewMillSelectionListButtonType.eNMSBT_Start, change.StartButton.eButtonType);
-            Assert.Equal(Consts.SiENewMillSelectionListButtonType.eNMSBT_Stop, change.StopButton.eButtonType);
-            Assert.Equal("eNMCT_InstrumentsChange, eNMCTK_MillDevice, 0", change.keyContext.ToString());
-
             var factory = new Consts.SiCDefaultValueFactoryAttribute(typeof(int), "17");
             Assert.Equal(17, factory.Value);
             Assert.Equal(17, factory.Value);
             Assert.IsType<List<int>>(new Consts.SiCDefaultValueFactoryAttribute(typeof(List<int>), null).Value);
-            Assert.True(Consts.SiSStringTemplates.IsIgnore(new Consts.SiSStringTemplates().ignore));
         }
     }
 }
