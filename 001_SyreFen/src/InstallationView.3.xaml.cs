@@ -1058,11 +1058,11 @@ namespace SyreFen
                     BootstrapperApp.Model.Engine.Log(Microsoft.Tools.WindowsInstallerXml.Bootstrapper.LogLevel.Verbose, "IV: Uninstall UNC CommonDataDir found using DefaultDirPath: " + m_DetectedLogsDir);
                 }
 
-                // TLib and StackData are removed either when the user ticked them or when no other
-                // application was found. In the second case they go regardless of the checkbox.
-                if (m_bUninstallTLib || m_bNoOtherEvvovikApps)
+                // TLib and StackData are removed only when the user ticked them and no other
+                // application was found.
+                if (m_bUninstallTLib && m_bNoOtherEvvovikApps)
                     DeleteDirectory(m_DetectedTLibDir, true);
-                if (m_bUninstallStackdata || m_bNoOtherEvvovikApps)
+                if (m_bUninstallStackdata && m_bNoOtherEvvovikApps)
                     DeleteDirectory(m_DetectedStackdataDir, true);
                 // The remaining folders are removed only when their checkbox flag is set.
                 if (m_bUninstallTLibBio)
