@@ -371,8 +371,11 @@ namespace SyreFen
             // Record the result before starting the service, so ExecuteCodeMeterInstalledCheck can
             // stop waiting on the flag instead of polling the install state.
             m_bCodeMeterInstallCompleted = IsCodeMeterInstalled(m_CodeMeterInstallerVersion);
-            Thread.Sleep(2000);
-            StartCodeMeterService();
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                Thread.Sleep(2000);
+                StartCodeMeterService();
+            });
         }
 
         public void ExecuteCodeMeterInstalledCheck(object sender, DoWorkEventArgs e)
@@ -493,6 +496,7 @@ namespace SyreFen
             if (SCUtils.IsProcessOpen("CodeMeterCC.exe"))
             {
                 BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: StartCodeMeterService CodeMeterCC.exe already running");               
+                m_bStartCodeMeterServiceExecuting = false;
                 return;
             }
 
@@ -500,6 +504,7 @@ namespace SyreFen
             if (m_bUninstallmode)
             {
                 BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: Uninstall mode, no CodeMeter start");
+                m_bStartCodeMeterServiceExecuting = false;
                 return;
             }
 
@@ -607,6 +612,7 @@ namespace SyreFen
             }
 
             BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: StartCodeMeterService end");
+            m_bStartCodeMeterServiceExecuting = false;
         }
     }
 }
