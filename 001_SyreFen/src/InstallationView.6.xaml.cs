@@ -79,15 +79,15 @@ namespace SyreFen
                 Model.Engine.Log(LogLevel.Verbose, "IV: Could not check NoOtherEvvovikApps with DetectedInstallRoot=" + m_DetectedInstallRoot + " DetectedApplicationPath=" + m_DetectedApplicationPath);
             }
 
-            if (string.IsNullOrEmpty(m_InstallRoot))
+            if (!string.IsNullOrEmpty(m_InstallRoot))
             {
                 SPM.InstallRoot = m_InstallRoot;
             }
-            if (string.IsNullOrEmpty(m_InstallRootCADCAM))
+            if (!string.IsNullOrEmpty(m_InstallRootCADCAM))
             {
                 SPM.InstallRootCADCAM = m_InstallRootCADCAM;
             }
-            if (string.IsNullOrEmpty(m_InstallDir))
+            if (!string.IsNullOrEmpty(m_InstallDir))
             {
                 SPM.InstallDir = m_InstallDir;
             }
