@@ -175,7 +175,7 @@ namespace SyreFen
 
                     // The case-insensitive inequality stops the new install folder from being
                     // deleted when the old path and the new path are the same.
-                    if (!m_bNoPreviousInstall && m_bReplaceOldversion && !string.IsNullOrEmpty(m_DetectedApplicationPath) && SCUtils.MyDirExists(m_DetectedApplicationPath) && m_DetectedApplicationPath.ToUpper() != m_InstallDir.ToUpper())
+                    if (!m_bNoPreviousInstall && m_bReplaceOldversion && !string.IsNullOrEmpty(m_DetectedApplicationPath) && SCUtils.MyDirExists(m_DetectedApplicationPath) && TrailingBackslash(m_DetectedApplicationPath).ToUpper() != TrailingBackslash(m_InstallDir).ToUpper())
                     {
                         BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: Deleting previous install folder=" + m_DetectedApplicationPath + " + InstallDir=" + m_InstallDir);
                         DeleteDirectory(m_DetectedApplicationPath, true);
