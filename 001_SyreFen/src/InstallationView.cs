@@ -181,7 +181,7 @@ namespace SyreFen
                     }
                 }
             }
-            if (!string.IsNullOrEmpty(m_DetectedDataDir) && !string.Equals(m_DetectedDataDir, m_DataDir))
+            if (!string.IsNullOrEmpty(m_DetectedDataDir) && !string.Equals(m_DetectedDataDir, m_DataDir) && SCUtils.MyDirExists(m_DataDir))
             {
                 if (string.Equals(AppProductName, "CEREC", StringComparison.InvariantCultureIgnoreCase) ||
                     string.Equals(AppProductName, "CERECPREMIUM", StringComparison.InvariantCultureIgnoreCase) ||
@@ -213,7 +213,7 @@ namespace SyreFen
                     }
                 }
             }
-            if (!string.IsNullOrEmpty(m_DetectedCAMdataDir) && !string.Equals(m_DetectedCAMdataDir, m_CAMdataDir))
+            if (!string.IsNullOrEmpty(m_DetectedCAMdataDir) && !string.Equals(m_DetectedCAMdataDir, m_CAMdataDir) && SCUtils.MyDirExists(m_CAMdataDir))
             {
                 if (string.Equals(AppProductName, "CERECPREMIUMCAM", StringComparison.InvariantCultureIgnoreCase) ||
                     string.Equals(AppProductName, "INLABCAM", StringComparison.InvariantCultureIgnoreCase))
@@ -239,7 +239,7 @@ namespace SyreFen
                     DeleteDirectory(m_CommonDataDir, true);
                 }
             }
-            if (!string.IsNullOrEmpty(m_DetectedCommonDataDir) && !string.Equals(m_DetectedCommonDataDir, m_CommonDataDir) && string.Equals(AppProductName, "INLAB", StringComparison.InvariantCultureIgnoreCase))
+            if (!string.IsNullOrEmpty(m_DetectedCommonDataDir) && !string.Equals(m_DetectedCommonDataDir, m_CommonDataDir) && string.Equals(AppProductName, "INLAB", StringComparison.InvariantCultureIgnoreCase) && SCUtils.MyDirExists(m_CommonDataDir))
             {
                 Engine.Log(LogLevel.Verbose, "IV: CommonData directory found! Move generic maschine info to: " + m_DetectedCommonDataDir);
                 MoveFolderRecursively(m_CommonDataDir, m_DetectedCommonDataDir, "*.ini");
@@ -532,6 +532,11 @@ namespace SyreFen
                     string sDateTime = dateTime.ToString("yyMMdd-HHmmss");
                     string patientname = "na,na,," + sDateTime + ",Backup,";
                     string newpatientfolder = Path.Combine(destfile3, patientname);
+                    while (Directory.Exists(newpatientfolder))
+                    {
+                        dateTime = dateTime.AddSeconds(1);
+                        newpatientfolder = Path.Combine(destfile3, "na,na,," + dateTime.ToString("yyMMdd-HHmmss") + ",Backup,");
+                    }
                     Engine.Log(LogLevel.Verbose, "IV: MoveFolderRecursively - Creating Backup @: " + newpatientfolder);
                     //rename existing patient folder
                     DirectoryInfo Dir = new DirectoryInfo(destfile2);
@@ -564,10 +569,14 @@ namespace SyreFen
                     Engine.Log(LogLevel.Verbose, "IV: MoveFolderRecursively - Aborting ... Copy Exception!");
                     return false;
                 }
-                Engine.Log(LogLevel.Verbose, "IV: MoveFolderRecursively - Deleting source patient: " + patientfolder);
-                // Only the matching file was copied, but its entire source folder is deleted here,
-                // including any files that did not match.
-                Directory.Delete(patientfolder, true);
+                // Only the copied file is removed. The source patient folder is deleted once
+                // nothing is left in it.
+                File.Delete(file);
+                if (Directory.GetFileSystemEntries(patientfolder).Length == 0)
+                {
+                    Engine.Log(LogLevel.Verbose, "IV: MoveFolderRecursively - Deleting source patient: " + patientfolder);
+                    Directory.Delete(patientfolder, true);
+                }
             }
             return true;
         }
@@ -622,7 +631,7 @@ namespace SyreFen
                     {
                         string name = Path.GetFileName(folder);
                         string dest = Path.Combine(destFolder, name);
-                        MoveFolderRecursively(folder, dest, filemask, overwriteexisting, recursive);
+                        if (!MoveFolderRecursively(folder, dest, filemask, overwriteexisting, recursive)) { bIsSucceeded = false; }
                     }
                 }
             }
