@@ -351,9 +351,10 @@ namespace SyreFen
             }
 
             BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: Searching for previous products");
-            m_DetectedVersionPolicy = SPM.FindInstalledPreviousProducts(ProductCode, ref m_DetectedPreviousProductsList);
-            if (string.IsNullOrEmpty(m_DetectedVersionPolicy) == false)
+            string FoundVersionPolicy = SPM.FindInstalledPreviousProducts(ProductCode, ref m_DetectedPreviousProductsList);
+            if (string.IsNullOrEmpty(FoundVersionPolicy) == false)
             {
+                m_DetectedVersionPolicy = FoundVersionPolicy;
                 BootstrapperApp.Model.Engine.Log(LogLevel.Verbose, "IV: SPM.FindInstalledPreviousProducts returned found previous products: " + m_DetectedPreviousProductsList.Count + " with policy=" + m_DetectedVersionPolicy);
             }
             
