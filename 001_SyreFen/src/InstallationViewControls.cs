@@ -241,7 +241,13 @@ namespace SyreFen
             // show them.
             m_bTakeOverConfigFiles = !m_bTakeOverConfigFiles;
             if (m_bTakeOverConfigFiles && !string.IsNullOrEmpty(m_DetectedAppLanguageCode)) AppLanguageSelectionBox.SelectedItem = LanguageManager.GetNativeNameFromLangCode(m_DetectedAppLanguageCode);
-            if (m_bTakeOverConfigFiles && !string.IsNullOrEmpty(m_DetectedAppRegionCode)) AppRegionSelectionBox.SelectedItem = LanguageManager.GetNativeNameFromLangCode(m_DetectedAppRegionCode);
+            if (m_bTakeOverConfigFiles && !string.IsNullOrEmpty(m_DetectedAppRegionCode))
+            {
+                foreach (EvvovikRegion sironaregion in EvvovikRegion.List)
+                {
+                    if (sironaregion.NumericCode == m_DetectedAppRegionCode) AppRegionSelectionBox.SelectedItem = sironaregion.LocalizedName(m_InstallerLanguageCode);
+                }
+            }
             SetAppLanguageControls();
         }
 
