@@ -38,10 +38,11 @@ namespace PInvoke
         {
           // The request body is JSON written by DataContractJsonSerializer, while responses are
           // read with Json.NET.
-          var writer = webRequest.GetRequestStream();
-
-          var serializer = new DataContractJsonSerializer(typeof(T));
-          serializer.WriteObject(writer, data);
+          using (var writer = webRequest.GetRequestStream())
+          {
+            var serializer = new DataContractJsonSerializer(typeof(T));
+            serializer.WriteObject(writer, data);
+          }
         }
 
         using (var response = (HttpWebResponse)webRequest.GetResponse())
