@@ -464,6 +464,11 @@ namespace ServiceAgents
                     newAddress = new CDtoPatientData {FirstName = ex.Message, LastName = "ERROR"};
                     Log.Fatal(ex);
                 }
+                catch (TaskCanceledException ex)
+                {
+                    newAddress = new CDtoPatientData {FirstName = ex.Message, LastName = "ERROR"};
+                    Log.Fatal(ex);
+                }
             }
 
             return newAddress;

@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Dto;
 using FrontEnd.Tests.PInvoke;
 using global::PInvoke;
@@ -152,6 +153,51 @@ namespace FrontEnd.Tests.ServiceAgents
             var error = Request<CDtoError>("ServiceAgentPatientData", "Post", created);
             Assert.Equal(102, error.Id);
             Assert.Contains("no-such-id", error.ErrorText);
+        }
+
+        [Fact]
+        public void ChangeThatTheServerDoesNotAnswerInTimeIsAnError()
+        {
+            // A server that answers the ping and the tenant lookup, but holds every change.
+            int port;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            string root = "http://127.0.0.1:" + port + "/sironaserver/api";
+            var server = new HttpListener();
+            server.Prefixes.Add(root + "/");
+            server.Start();
+            var held = new List<HttpListenerContext>();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = server.GetContext();
+                        if (context.Request.HttpMethod == "POST")
+                        {
+                            held.Add(context);
+                            continue;
+                        }
+                        byte[] answer = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath.EndsWith("/ping") ? "true" : "\"" + root + "/tenants/t\"");
+                        context.Response.OutputStream.Write(answer, 0, answer.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", port.ToString());
+            try
+            {
+                var error = Request<CDtoError>("ServiceAgentPatientData", "Post", new CDtoPatientData { Id = "1", FirstName = "Late", LastName = "Answer" });
+                Assert.Equal(102, error.Id);
+                Assert.Single(held);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATIENTSERVER_PORT", null);
+                server.Close();
+            }
         }
 
         [Fact]
