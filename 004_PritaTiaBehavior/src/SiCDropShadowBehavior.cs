@@ -21,8 +21,7 @@ namespace PritaTia.Behavior
         }
         /// <summary>
         /// The default here is 0, but the decorator's default is 5. A changed callback runs only
-        /// when the value changes, so while this stays 0 nothing is forwarded and the decorator
-        /// keeps blurring with 5.
+        /// when the value changes, so the constructor forwards the initial value to the decorator.
         /// </summary>
         public static readonly DependencyProperty BlurRadiusProperty =
             DependencyProperty.Register("BlurRadius", typeof(double), typeof(SiCDropShadowBehavior), new FrameworkPropertyMetadata((double)0d, BlurRadiusPropertyChanged));
@@ -192,6 +191,7 @@ namespace PritaTia.Behavior
             // Every changed callback forwards to this decorator, so it is created here, before any
             // property can change.
             _myDecorator = new SiCDropShadowDecorator();
+            SetDecoratorProperty(SiCDropShadowDecorator.BlurRadiusProperty, BlurRadius);
         }
 
     }
