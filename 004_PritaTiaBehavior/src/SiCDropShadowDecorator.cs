@@ -17,6 +17,8 @@ namespace PritaTia.Behavior
         BlurEffect _blurEffect;
         /// <summary> interner Wert des zuletzt verwendeten Radius des _blurEffect</summary>
         double _lastRadius;
+        /// <summary> interne, eingefrorene Bitmap des Renderns vor dem Einfärben</summary>
+        BitmapSource _uncolorizedImage;
 
 
         // Properties
@@ -128,10 +130,9 @@ namespace PritaTia.Behavior
                 var c = (Color)args.NewValue;
                 if (b.image != null)
                 {
-                    // Colorize writes into image only when it is an unfrozen WriteableBitmap;
-                    // otherwise it returns a recoloured copy, which is why the result is assigned
-                    // back.
-                    b.image = b.Colorize(b.image, SquareColorValues(c));
+                    // Colorize works on the stored uncoloured render, which is frozen, so it
+                    // returns a recoloured copy, which is why the result is assigned back.
+                    b.image = b.Colorize(b._uncolorizedImage ?? b.image, SquareColorValues(c));
                 }
                 else
                 {
@@ -159,7 +160,7 @@ namespace PritaTia.Behavior
                 var f = (double)args.NewValue;
                 // Colorize reads ColorScalingFactor itself, so the new value is not passed on.
                 // With no image yet, Colorize returns null and image stays null.
-                b.image = b.Colorize(b.image, SquareColorValues(b.Color));
+                b.image = b.Colorize(b._uncolorizedImage ?? b.image, SquareColorValues(b.Color));
             }
         }
 
@@ -235,6 +236,7 @@ namespace PritaTia.Behavior
         protected override BitmapSource RenderToImage(FrameworkElement SourceElement)
         {
             var bm = base.RenderToImage(SourceElement);
+            _uncolorizedImage = bm != null && bm.CanFreeze ? (BitmapSource)bm.GetAsFrozen() : bm;
             return Colorize(bm, SquareColorValues(Color));
         }
 
