@@ -579,6 +579,7 @@ namespace SiCommonPortalController
                     message = SiCLanguageManager.TranslateString("IDS_Portal_CancelUploadMessage", "");
                     break;
                 case SiEPortalRequestToDestroyResponse.PORTAL_REQUEST_DESTROY_WARN_CART_ACTIVE:
+                case SiEPortalRequestToDestroyResponse.PORTAL_REQUEST_DESTROY_WARN_CART_WAS_MODIFIED:
                     message = SiCLanguageManager.TranslateString("IDS_Portal_CancelCart", "");
                     break;
                 default:
