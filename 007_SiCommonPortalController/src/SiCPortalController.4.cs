@@ -24,13 +24,13 @@ namespace SiCommonPortalController
                 // The old GUI control is kept so that Initialize can host the new client in the
                 // same control.
                 object oldGuiControl = clientData.GuiControl;
+                await this.OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.eHidden, clientData.ClientType);
+
                 // Handlers are detached before the client reference is dropped, so events from the
                 // old client no longer reach this controller.
                 this.RemoveEventHandlers(clientData.PortalClient);
                 clientData.PortalClient = null;
                 this.RemovePortalClient(clientData.ClientType);
-
-                await this.OnRequestPortalVisibilityAsync(SiEPortalVisibilityMode.eHidden, clientData.ClientType);
 
                 Initialize(clientData.ControlData, clientData.EnvironmentData, oldGuiControl);
 
@@ -189,7 +189,7 @@ namespace SiCommonPortalController
                 foreach (SiCPortalClientData clientData in this.portalClientList)
                 {
                     // The client that requested the login and the login client itself are skipped.
-                    if(clientData.ClientType != clientType && clientData.ClientType != SiEPortalClientType.eLogin)
+                    if(clientData.PortalClient != null && clientData.ClientType != clientType && clientData.ClientType != SiEPortalClientType.eLogin)
                     {
                         // do not login if already logged in
                         bool isLoggedIn = clientData.PortalClient.IsClientLoggedIn();

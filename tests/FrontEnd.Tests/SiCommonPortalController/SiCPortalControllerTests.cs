@@ -212,6 +212,17 @@ namespace FrontEnd.Tests.SiCommonPortalController
         }
 
         [Fact]
+        public async Task RestartHidesTheOldViewBeforeTheClientStartsAgain()
+        {
+            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, "cad-1"));
+
+            await controller.DoRestartPortalAsync(SiEPortalClientType.CLIENT_TYPE_CAD);
+
+            Assert.Equal(new[] { "visibility 0 " + SiEPortalClientType.CLIENT_TYPE_CAD, "close cad-1", "visibility 3 " + SiEPortalClientType.CLIENT_TYPE_CAD },
+                hostLog.Where(line => line.StartsWith("visibility") || line.StartsWith("close")));
+        }
+
+        [Fact]
         public async Task DeleteClientHidesAndClosesItsView()
         {
             SiCPortalControlData lab = controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_IMPORT_REC51, "lab-1");
