@@ -20,9 +20,9 @@ namespace SiCommonPortalController
       bool canClose = false;
       SiEPortalClientType clientType = ConvertClientModeToType(data.m_infoConfigGui.m_ePortalClientModus);
       SiCPortalClientData clientData = getRunningPortalClient(clientType);
-      // If getRunningPortalClient returns null, this access throws rather than reporting false. A
+      // If getRunningPortalClient returns null, the method reports false. A
       // slot without a live client reports that it cannot close.
-      if (clientData.PortalClient != null)
+      if (clientData != null && clientData.PortalClient != null)
       {
         SiEPortalRequestToDestroyResponse response = await clientData.PortalClient.RequestToDestroyAsync(false, false);
         // Any response other than Accepted is handed to askUserToClose, which can still allow the
@@ -62,7 +62,7 @@ namespace SiCommonPortalController
         return true;
       }
 
-      if (clientData.PortalClient.IsClientLoggedIn())
+      if (clientData.PortalClient != null && clientData.PortalClient.IsClientLoggedIn())
       {
         bool otherClientRunning = false;
         foreach (SiCPortalClientData current in portalClientList)

@@ -209,6 +209,7 @@ namespace FrontEnd.Tests.SiCommonPortalController
 
             Assert.True(await controller.CanCloseClientAsync(cad));
             Assert.Contains("ask YESNO", hostLog);
+            Assert.False(await controller.CanCloseClientAsync(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_IMPORT_REC51, "lab-1")));
         }
 
         [Fact]
