@@ -354,12 +354,14 @@ namespace SiCommonPortalController
         {
             SiEPortalControlMessage controlMessage = initializePortalClientAssembly(controlData, environmentData, guiContainer, true);
             // Each of these three results triggers a single retry. The downloaded client assembly
-            // is dropped and deleted, and the client is initialized again with update checks off.
+            // is dropped and deleted, the failed client's entry is removed, and the client is
+            // initialized again with update checks off.
             // The result of the retry is returned as it is.
             if (controlMessage == SiEPortalControlMessage.ePortalControlClearCashAndReload 
                 || controlMessage == SiEPortalControlMessage.ePortalControlCashClared 
                 || controlMessage == SiEPortalControlMessage.ePortalControlInitializationFailed)
             {
+                RemovePortalClient(ConvertClientModeToType(controlData.m_infoConfigGui.m_ePortalClientModus));
                 if (AssemblyController != null)
                 {
                     // The assembly reference is cleared before the file is deleted, so the retry
