@@ -309,13 +309,11 @@ namespace SiCommonPortalController
         else
         {
           // Any event other than Start or Update restores the saved entries and empties the
-          // snapshot.
-          OnStepMenuAction(new SiCPortalStepMenuItem { DoAction = SiEPortalStepMenuItemAction.Clear });
-
-          for (int icount = 0; icount < tempproxy.Count; icount++)
-            SiCPortalStepMenuManager.StepMenuProxy.Items.Add(tempproxy[icount]);
-
-          tempproxy.Clear();
+          // snapshot, on the UI thread, so that the Clear is not queued behind the restored entries.
+          if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
+            Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new Action(ClearItems));
+          else
+            ClearItems();
         }
       }
       catch { }
