@@ -347,6 +347,7 @@ namespace FenraNo.CustomControls.Shapes
 				}
 
 				s.CoerceValue(SiCSeparatorTabShape.StrokeThicknessProperty);
+				s.CoerceValue(SiCSeparatorTabShape.MaxGlowRadiusProperty);
 				s.CoerceValue(SiCSeparatorTabShape.MarginProperty);
 				s.CoerceValue(SiCSeparatorTabShape.FillProperty);
 			}
