@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -61,9 +62,22 @@ namespace FenraNo.CustomControls
             if (currentDate.HasValue && currentDate.HasValue)
             {
                 // Example: for 10 March the range is DateTime.MinValue up to 9 March, leaving 10
-                // March selectable. A value equal to DateTime.MinValue would make AddDays(-1)
-                // throw.
-                this.BlackoutDates.Add(new CalendarDateRange(DateTime.MinValue, currentDate.Value.AddDays(-1)));
+                // March selectable. A day before it that is already selected, such as a bound past
+                // date, stays selected and is left out of the ranges, since a blackout range must
+                // not hold a selected day.
+                DateTime start = DateTime.MinValue;
+                foreach (DateTime selected in this.SelectedDates.Where(day => day < currentDate.Value.Date).OrderBy(day => day))
+                {
+                    if (selected > start)
+                    {
+                        this.BlackoutDates.Add(new CalendarDateRange(start, selected.AddDays(-1)));
+                    }
+                    start = selected.AddDays(1);
+                }
+                if (currentDate.Value.Date > start)
+                {
+                    this.BlackoutDates.Add(new CalendarDateRange(start, currentDate.Value.AddDays(-1)));
+                }
             }
             else
             {
