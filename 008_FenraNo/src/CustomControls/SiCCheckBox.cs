@@ -146,13 +146,13 @@ namespace FenraNo.CustomControls
         /// <summary>
         /// The default brush is read from Application.Current once, when the class is first loaded.
         /// Resources added later are not picked up, and a null Application.Current at that point
-        /// throws during type initialization.
+        /// leaves the default null.
         /// </summary>
         public static readonly DependencyProperty CheckedBrushProperty = DependencyProperty.Register(
                                                                                                                "CheckedBrush",
                                                                                                                 typeof(SolidColorBrush),
                                                                                                                typeof(SiCCheckBox),
-                                                                                                               new FrameworkPropertyMetadata(Application.Current.TryFindResource("IDGB_Selection") as SolidColorBrush));
+                                                                                                               new FrameworkPropertyMetadata(Application.Current?.TryFindResource("IDGB_Selection") as SolidColorBrush));
         [Browsable(true), Category("Evvovik"), Description("Gibt zurück oder setzt einen Wert, mit dem festgelegt werden kann, wie der CheckedBrush gesetzt wird. Default ist IDGB_Selection.")]
         public SolidColorBrush CheckedBrush
         {
@@ -168,7 +168,7 @@ namespace FenraNo.CustomControls
                                                                                                                "CheckedForeground",
                                                                                                                 typeof(SolidColorBrush),
                                                                                                                typeof(SiCCheckBox),
-                                                                                                               new FrameworkPropertyMetadata(Application.Current.TryFindResource("IDGB_Selection") as SolidColorBrush));
+                                                                                                               new FrameworkPropertyMetadata(Application.Current?.TryFindResource("IDGB_Selection") as SolidColorBrush));
         [Browsable(true), Category("Evvovik"), Description("Gibt zurück oder setzt einen Wert, mit dem festgelegt werden kann, wie der CheckedForeground gesetzt wird. Default ist IDGB_Selection.")]
         public SolidColorBrush CheckedForeground
         {
