@@ -325,15 +325,32 @@ namespace FenraNo.CustomControls
         }
 
         /// <summary>
-        /// Detaches the element's handlers and removes it from the map that matches its kind.
+        /// Removes the element from the map that matches its kind. Its handlers stay attached so
+        /// that it registers again when it is loaded again.
         /// </summary>
         private static void Connector_Unloaded(object sender, RoutedEventArgs e)
         {
             FrameworkElement connector = sender as FrameworkElement;
-            connector.Loaded -= Source_Loaded;
-            connector.SizeChanged -= Source_SizeChanged;
-            connector.Unloaded -= Connector_Unloaded;
             RemoveConnector(connector, connector is SiIConnectorTarget);
+        }
+
+        /// <summary>
+        /// Puts a loaded element back into the map under its current id, after Unloaded removed it.
+        /// </summary>
+        private static void RegisterConnector(FrameworkElement connector, Dictionary<object, List<FrameworkElement>> collection, object id)
+        {
+            if (connector == null || id == null)
+            {
+                return;
+            }
+            if (!collection.ContainsKey(id))
+            {
+                collection.Add(id, new List<FrameworkElement>());
+            }
+            if (!collection[id].Contains(connector))
+            {
+                collection[id].Add(connector);
+            }
         }
 
         private static void Target_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -348,11 +365,21 @@ namespace FenraNo.CustomControls
 
         private static void Target_Loaded(object sender, RoutedEventArgs e)
         {
+            FrameworkElement connector = sender as FrameworkElement;
+            if (connector != null)
+            {
+                RegisterConnector(connector, _targets, connector.GetValue(TargetIdProperty));
+            }
             InvalidateConnection(sender as FrameworkElement);
         }
 
         private static void Source_Loaded(object sender, RoutedEventArgs e)
         {
+            FrameworkElement connector = sender as FrameworkElement;
+            if (connector != null)
+            {
+                RegisterConnector(connector, _sources, connector.GetValue(SourceIdProperty));
+            }
             InvalidateConnection(sender as FrameworkElement, false);
         }
 
