@@ -79,6 +79,11 @@ namespace FenraNo.CustomControls
       public Uri Source { get { return (Uri)GetValue(SourceProperty); } set { SetValue(SourceProperty, value); } }
 
       /// <summary>
+      /// Das aktuell geöffnete XPS-Dokument, aus dem die Seiten geladen werden.
+      /// </summary>
+      private XpsDocument openXpsDocument;
+
+      /// <summary>
       /// Jedesmal wenn sich der Wert der Eigenschaft Source ändert, wird der entsprechende Wert,
       /// anhand des geänderten Uri geladen.
       /// </summary>
@@ -92,15 +97,20 @@ namespace FenraNo.CustomControls
          Uri newSource = args.NewValue as Uri;
          if (di != null && newSource != null)
          {
-            // Opened read-only from the string form of the URI. An invalid path or file throws
-            // here, inside the property-changed callback.
-            XpsDocument doc = new XpsDocument(newSource.ToString(), FileAccess.Read);
+            // Opened read-only from the local path of an absolute URI, or from the string form of a
+            // relative one. An invalid path or file throws here, inside the property-changed callback.
+            XpsDocument doc = new XpsDocument(newSource.IsAbsoluteUri ? newSource.LocalPath : newSource.ToString(), FileAccess.Read);
             // SetCurrentValue keeps any binding on Document in place instead of replacing it with
             // a local value. It also triggers OnPropertyChanged, which applies the load behaviour.
             di.SetCurrentValue(DocumentViewerBase.DocumentProperty, doc.GetFixedDocumentSequence());
-            // The package is closed right after the fixed document sequence has been taken from
-            // it.
-            doc.Close();
+            // The package stays open while its pages are shown; the previously opened package is
+            // closed once a new one has replaced it.
+            XpsDocument previous = di.openXpsDocument;
+            di.openXpsDocument = doc;
+            if (previous != null)
+            {
+               previous.Close();
+            }
          }
       }
       #endregion
