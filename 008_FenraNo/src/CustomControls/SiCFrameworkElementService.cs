@@ -47,7 +47,7 @@ namespace FenraNo.CustomControls.ServiceElement
             return (InputBindingCollection)obj.GetValue(AppendInputBindingsProperty);
         }
 
-        public static void SetAppendInputBindings(FrameworkElement obj, int value)
+        public static void SetAppendInputBindings(FrameworkElement obj, InputBindingCollection value)
         {
             obj.SetValue(AppendInputBindingsProperty, value);
         }
