@@ -482,6 +482,8 @@ namespace FenraNo.CustomControls
             {
                 IsPlaying = true;
                 IsPausing = false;
+                if (_positionRefreshTimer != null)
+                    _positionRefreshTimer.Start();
             }
             else if (LoadedBehavior == MediaState.Close || LoadedBehavior == MediaState.Stop)
             {
