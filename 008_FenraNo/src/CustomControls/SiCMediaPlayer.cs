@@ -140,10 +140,11 @@ namespace FenraNo.CustomControls
         /// </summary>
         private void Save()
         {
-            string extension = System.IO.Path.GetExtension(this.Source.OriginalString);
-            string filenamewithoutsourcepath = System.IO.Path.GetFileName(this.Source.OriginalString);
+            string sourcePath = this.Source.IsAbsoluteUri ? this.Source.LocalPath : this.Source.OriginalString;
+            string extension = System.IO.Path.GetExtension(sourcePath);
+            string filenamewithoutsourcepath = System.IO.Path.GetFileName(sourcePath);
             // A relative source is resolved against the current working directory.
-            string filename = System.IO.Path.GetFullPath(this.Source.OriginalString);
+            string filename = System.IO.Path.GetFullPath(sourcePath);
             // Configure save file dialog box
             Microsoft.Win32.SaveFileDialog saveFileDialog = new Microsoft.Win32.SaveFileDialog();
             saveFileDialog.DefaultExt = string.Format("{0}", extension);
