@@ -5,6 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
+using System.Windows.Media;
 
 namespace FenraNo.CustomControls
 {
@@ -110,9 +111,10 @@ namespace FenraNo.CustomControls
         {
             if (_adorner != null)
             {
-                // The layer is fetched again here and can come back null at unload time. The
-                // reference is cleared anyway, so the next Load starts fresh.
-                AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+                // The layer is taken from the adorner's own visual parent, since a lookup from
+                // this control can come back null at unload time. The reference is cleared
+                // anyway, so the next Load starts fresh.
+                AdornerLayer layer = VisualTreeHelper.GetParent(_adorner) as AdornerLayer;
                 if (layer != null)
                 {
                     layer.Remove(_adorner);
