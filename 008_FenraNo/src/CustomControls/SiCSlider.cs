@@ -101,7 +101,7 @@ namespace FenraNo.CustomControls
             // min-max negativ
             else if (this.Minimum < 0 && this.Maximum < 0)
             {
-                offsetMod = Math.Abs(value + this.Maximum) / range;
+                offsetMod = Math.Abs(value - this.Minimum) / range;
             }
             // min-max gemischt
             else if (this.Minimum < 0 && this.Maximum > 0)
@@ -305,7 +305,7 @@ namespace FenraNo.CustomControls
                     // For example, a width of 200 over the range 0..10 gives 20 pixels per unit,
                     // so a default of 5 sits at 100.
                     var factor = this.ActualWidth / range;
-                    offset = factor * this.DefaultValue;
+                    offset = factor * (this.DefaultValue - this.Minimum);
                 }
             }
 
