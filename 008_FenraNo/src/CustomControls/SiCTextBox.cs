@@ -222,13 +222,13 @@ namespace FenraNo.CustomControls
             if(e.DataObject.GetDataPresent(typeof(string)))
             {
                 // Each pasted character is checked alone, so characters that are only valid as
-                // part of a longer text are still rejected. Any single bad character cancels the
-                // whole paste.
+                // part of a longer text are still rejected; in FloatOnly the separators "." and
+                // "," are let through. Any single bad character cancels the whole paste.
                 string pasteClipboard = e.DataObject.GetData(typeof(string)).ToString();
                
                 foreach(char strChar in pasteClipboard)
                 {
-                    if(!ValidateInputText(strChar.ToString()))
+                    if(!(InputPattern == SiEInputPatternTextBox.FloatOnly && (strChar == '.' || strChar == ',')) && !ValidateInputText(strChar.ToString()))
                     {
                         e.CancelCommand();
                         return;
@@ -348,9 +348,9 @@ namespace FenraNo.CustomControls
                 if (NumericalValueRangeMinimum != NumericalValueRangeMaximum && !double.IsNaN(NumericalValueRangeMinimum) && !double.IsNaN(NumericalValueRangeMaximum))
                 {
                     double result;
-                    // Double.TryParse uses the current culture. Empty or unparsable text, such as
-                    // "-", is flagged as out of range.
-                    if (Double.TryParse(Text, out result))
+                    // Both "." and "," are read as the decimal separator. Empty or unparsable text,
+                    // such as "-", is flagged as out of range.
+                    if (Double.TryParse(Text.Replace(',', '.'), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result))
                     {
                         // Bounds are inclusive: with a range from 0 to 10, the values 0 and 10 are
                         // in range and 10.5 is not.
