@@ -98,6 +98,12 @@ namespace FenraNo.InputControls {
             return isValid;
         }
 
+        // SiCTextBox's paste check asks this for each pasted character; a comma or point passes
+        // there as in checkPastedInput.
+        protected override bool ValidateInputText(String inputText) {
+            return inputText == "," || inputText == "." || validateInputText(inputText);
+        }
+
         protected override void HandleTextInput(TextCompositionEventArgs e) {
             // A second separator is refused anywhere in the text, so at most one comma or point
             // gets in by typing.
@@ -119,10 +125,9 @@ namespace FenraNo.InputControls {
             if (e.DataObject.GetDataPresent(typeof(String))) {
                 String pasteText = e.DataObject.GetData(typeof(String)).ToString();
 
-                // Each pasted character must parse as a number by itself, so a paste containing a
-                // separator is refused.
+                // Each pasted character other than a comma or point must parse as a number by itself.
                 foreach (char inputChar in pasteText) {
-                    if (!validateInputText(inputChar.ToString())) {
+                    if (inputChar != ',' && inputChar != '.' && !validateInputText(inputChar.ToString())) {
                         e.CancelCommand();
                         return;
                     }
