@@ -127,8 +127,8 @@ namespace FenraNo.Manager.WPFLocalizeExtension.Providers {
 
                         // Add throws on a key already present; the outer catch then returns null.
                         resourceDictionaryDict.Add(new KeyValuePair<String, CultureInfo>(resKey, culture), rd);
-                        // Runs on every new dictionary, so cultures already in AvailableCultures
-                        // are added again.
+                        // Runs on every new dictionary; cultures already in AvailableCultures
+                        // are skipped.
                         MergeAvailabileCultures(resourceAssembly);
                         return rd;
                     }
@@ -164,7 +164,8 @@ namespace FenraNo.Manager.WPFLocalizeExtension.Providers {
             IEnumerable<CultureInfo> existingLocalCultures = CultureInfo.GetCultures(CultureTypes.AllCultures).Where(c => File.Exists(Path.Combine(Path.Combine(entryPoint, c.Name), assemblyToLookFor)));
             foreach (CultureInfo ci in existingLocalCultures)
             {
-                AvailableCultures.Add(ci);
+                if (!AvailableCultures.Contains(ci))
+                    AvailableCultures.Add(ci);
             }
         }
 
