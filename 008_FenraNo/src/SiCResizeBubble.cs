@@ -294,8 +294,8 @@ namespace FenraNo
                             // desired width 450 at ratio 0.667 gives 300, which is under 350.
                             _splitterColumn.MaxWidth = MinBubbleWidth;
                             // The cap is the bubble height minus the footer height and a fixed 49
-                            // units. It can become negative when the footer is taller than that.
-                            _InnerContent.MaxHeight = this.ActualHeight - _footerContent.ActualHeight - 49;
+                            // units. It is held at zero when the footer is taller than that.
+                            _InnerContent.MaxHeight = Math.Max(0, this.ActualHeight - _footerContent.ActualHeight - 49);
                         }
                     }
                 }
@@ -316,7 +316,7 @@ namespace FenraNo
         public void SetRealSize(Size currentSize)
         {
             if (_splitterColumn != null)
-                _splitterColumn.SetCurrentValue(Grid.WidthProperty, currentSize.Width);
+                _splitterColumn.SetCurrentValue(ColumnDefinition.WidthProperty, new GridLength(currentSize.Width));
         }
 
         public override void OnApplyTemplate()
@@ -446,8 +446,8 @@ namespace FenraNo
                     double viewWidth = desiredSize.Width * containerAspectRatio;
 
                     double newWidth = Math.Floor(viewWidth);
-                    // Unlike InvalidateMaxWidth, this also writes 0 when the ratio stays 0.
-                    if (newWidth != _splitterColumn.MaxWidth)
+                    // Like InvalidateMaxWidth, a zero width is never written.
+                    if (newWidth != _splitterColumn.MaxWidth && newWidth > 0)
                     {
                         _splitterColumn.MaxWidth = newWidth;
                     }
