@@ -84,7 +84,9 @@ namespace PritaTia.Behavior
         {
             if (_adorner == null)
                 return;
-            AdornerLayer.GetAdornerLayer(_element)?.Remove(_adorner);
+            // The adorner's own parent is its layer; a lookup from the element can come back null
+            // at unload time.
+            (VisualTreeHelper.GetParent(_adorner) as AdornerLayer)?.Remove(_adorner);
             _adorner.Release();
             _adorner = null;
         }
