@@ -66,7 +66,8 @@ namespace FenraNo.CustomControls
             ToolTipService.ShowDurationProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(Int32.MaxValue));
 
             //turn off default tooltip animation
-            Application.Current.Resources[SystemParameters.ToolTipPopupAnimationKey] = PopupAnimation.None;
+            if (Application.Current != null)
+                Application.Current.Resources[SystemParameters.ToolTipPopupAnimationKey] = PopupAnimation.None;
 
         }
         #endregion
