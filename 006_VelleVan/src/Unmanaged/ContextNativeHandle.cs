@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qci();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// When disposing is false, only qci runs and the context is left alone. When it is
-			/// true, the context is disposed in a finally even if qci throws.
+			/// When disposing is false, only ReleaseNative runs and the context is left alone. When it is
+			/// true, the context is disposed in a finally even if ReleaseNative throws.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qci();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,14 +36,14 @@ namespace Unmanaged
 				}
 				else
 				{
-					qci();
+					ReleaseNative();
 				}
 			}
 
 			public void Dispose()
 			{
 				Dispose(true);
-				// This is skipped if Dispose(true) throws, so qci may run again later.
+				// This is skipped if Dispose(true) throws, so ReleaseNative may run again later.
 				GC.SuppressFinalize(this);
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qcs();
+				ReleaseNative();
 			}
 
 			/// <summary>
 			/// The context is managed state, so only the disposing branch touches it. The finally
-			/// keeps it disposed if qcs fails.
+			/// keeps it disposed if ReleaseNative fails.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qcs();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qcs();
+					ReleaseNative();
 				}
 			}
 

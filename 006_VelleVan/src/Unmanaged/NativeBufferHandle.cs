@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qcu();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// Both branches call qcu. The context is disposed only when disposing is true, inside
-			/// a finally so that a throwing qcu still releases it.
+			/// Both branches call ReleaseNative. The context is disposed only when disposing is true, inside
+			/// a finally so that a throwing ReleaseNative still releases it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qcu();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qcu();
+					ReleaseNative();
 				}
 			}
 

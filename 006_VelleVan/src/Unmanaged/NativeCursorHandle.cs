@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qdq();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// When disposing is false, only qdq runs. When it is true, the context is disposed in
-			/// a finally, so a failing qdq does not skip it.
+			/// When disposing is false, only ReleaseNative runs. When it is true, the context is disposed in
+			/// a finally, so a failing ReleaseNative does not skip it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qdq();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qdq();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qdy();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// Only an explicit Dispose disposes the context. The finally disposes it even when qdy
-			/// throws, and the other path runs qdy alone.
+			/// Only an explicit Dispose disposes the context. The finally disposes it even when ReleaseNative
+			/// throws, and the other path runs ReleaseNative alone.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qdy();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qdy();
+					ReleaseNative();
 				}
 			}
 

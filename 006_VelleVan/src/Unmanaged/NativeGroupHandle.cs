@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qdm();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qdm runs on both paths. Only the explicit path disposes the context, inside a
-			/// finally so a throwing qdm still lets it run.
+			/// ReleaseNative runs on both paths. Only the explicit path disposes the context, inside a
+			/// finally so a throwing ReleaseNative still lets it run.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qdm();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qdm();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qes();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// When disposing is false, only qes runs. When it is true, the context is disposed in
-			/// a finally even if qes throws.
+			/// When disposing is false, only ReleaseNative runs. When it is true, the context is disposed in
+			/// a finally even if ReleaseNative throws.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qes();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qes();
+					ReleaseNative();
 				}
 			}
 

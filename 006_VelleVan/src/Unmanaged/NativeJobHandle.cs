@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qec();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// When disposing is false, only qec runs. When it is true, the context is disposed in
-			/// a finally even if qec throws.
+			/// When disposing is false, only ReleaseNative runs. When it is true, the context is disposed in
+			/// a finally even if ReleaseNative throws.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qec();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qec();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qda();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qda runs on either path. The context is disposed only on the explicit path, and the
-			/// finally keeps that true when qda throws.
+			/// ReleaseNative runs on either path. The context is disposed only on the explicit path, and the
+			/// finally keeps that true when ReleaseNative throws.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qda();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qda();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qeg();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qeg runs on both paths. The context is disposed only on the disposing path, inside a
-			/// finally so a failing qeg does not skip it.
+			/// ReleaseNative runs on both paths. The context is disposed only on the disposing path, inside a
+			/// finally so a failing ReleaseNative does not skip it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qeg();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qeg();
+					ReleaseNative();
 				}
 			}
 

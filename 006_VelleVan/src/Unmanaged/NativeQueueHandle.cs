@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qeu();
+				ReleaseNative();
 			}
 
 			/// <summary>
 			/// The context is disposed only by an explicit Dispose. The finally keeps that true if
-			/// qeu throws, and the other path runs qeu alone.
+			/// ReleaseNative throws, and the other path runs ReleaseNative alone.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qeu();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qeu();
+					ReleaseNative();
 				}
 			}
 

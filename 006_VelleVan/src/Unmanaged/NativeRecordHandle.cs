@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qcq();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qcq runs on both paths. Only an explicit Dispose also disposes the context, and it
-			/// does so even when qcq throws.
+			/// ReleaseNative runs on both paths. Only an explicit Dispose also disposes the context, and it
+			/// does so even when ReleaseNative throws.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qcq();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qcq();
+					ReleaseNative();
 				}
 			}
 

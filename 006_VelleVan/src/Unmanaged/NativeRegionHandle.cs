@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qde();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qde runs on both paths. The context is disposed only when disposing is true, in a
-			/// finally so that a failing qde does not leave it undisposed.
+			/// ReleaseNative runs on both paths. The context is disposed only when disposing is true, in a
+			/// finally so that a failing ReleaseNative does not leave it undisposed.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qde();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qde();
+					ReleaseNative();
 				}
 			}
 

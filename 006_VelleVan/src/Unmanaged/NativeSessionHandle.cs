@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qcy();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// When disposing is false, only qcy runs. Otherwise the context is disposed in a
-			/// finally after qcy, whether or not qcy succeeds.
+			/// When disposing is false, only ReleaseNative runs. Otherwise the context is disposed in a
+			/// finally after ReleaseNative, whether or not ReleaseNative succeeds.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qcy();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qcy();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qcm();
+				ReleaseNative();
 			}
 
 			/// <summary>
 			/// The marshal_context is disposed only on the disposing path, and there in a finally
-			/// so that a failing qcm cannot leak it.
+			/// so that a failing ReleaseNative cannot leak it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qcm();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qcm();
+					ReleaseNative();
 				}
 			}
 

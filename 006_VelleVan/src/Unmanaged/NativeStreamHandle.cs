@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qey();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qey runs on both paths. The context is disposed only when disposing is true, inside
-			/// a finally so that a throwing qey still lets it run.
+			/// ReleaseNative runs on both paths. The context is disposed only when disposing is true, inside
+			/// a finally so that a throwing ReleaseNative still lets it run.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qey();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qey();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qdu();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qdu runs on both paths. The context is disposed only when disposing is true, in a
-			/// finally so that a failing qdu cannot skip it.
+			/// ReleaseNative runs on both paths. The context is disposed only when disposing is true, in a
+			/// finally so that a failing ReleaseNative cannot skip it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qdu();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qdu();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qek();
+				ReleaseNative();
 			}
 
 			/// <summary>
 			/// The context is disposed only when disposing is true, and the finally ensures it even
-			/// if qek throws. The other path calls qek alone.
+			/// if ReleaseNative throws. The other path calls ReleaseNative alone.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qek();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qek();
+					ReleaseNative();
 				}
 			}
 

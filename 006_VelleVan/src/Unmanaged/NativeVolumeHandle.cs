@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qeo();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// qeo runs on both paths. Only the disposing path disposes the context, in a finally
-			/// so a failing qeo does not leak it.
+			/// ReleaseNative runs on both paths. Only the disposing path disposes the context, in a finally
+			/// so a failing ReleaseNative does not leak it.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qeo();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qeo();
+					ReleaseNative();
 				}
 			}
 

@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qfc();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// Only the disposing path disposes the context, in a finally so a failing qfc does not
-			/// skip it. The other path calls qfc alone.
+			/// Only the disposing path disposes the context, in a finally so a failing ReleaseNative does not
+			/// skip it. The other path calls ReleaseNative alone.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qfc();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qfc();
+					ReleaseNative();
 				}
 			}
 

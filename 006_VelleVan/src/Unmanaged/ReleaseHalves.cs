@@ -6,7 +6,7 @@ namespace Unmanaged.interop
     // ContextNativeHandle.cs
     internal partial class ContextNativeHandle
     {
-        private unsafe void qci()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32AQ* native = toPtr;
             if (native != null)
@@ -320,7 +320,7 @@ namespace Unmanaged.interop
     // MillModeHandle.cs
     internal partial class MillModeHandle
     {
-        private unsafe void qcs()
+        private unsafe void ReleaseNative()
         {
             SiSMillModeInfo* native = toPtr;
             if (native != null)
@@ -334,7 +334,7 @@ namespace Unmanaged.interop
     // NativeBufferHandle.cs
     internal partial class NativeBufferHandle
     {
-        private unsafe void qcu()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32BC* native = toPtr;
             if (native != null)
@@ -348,7 +348,7 @@ namespace Unmanaged.interop
     // NativeCursorHandle.cs
     internal partial class NativeCursorHandle
     {
-        private unsafe void qdq()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CY* native = toPtr;
             if (native != null)
@@ -362,7 +362,7 @@ namespace Unmanaged.interop
     // NativeDeviceHandle.cs
     internal partial class NativeDeviceHandle
     {
-        private unsafe void qdi()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CP* native = toPtr;
             if (native != null)
@@ -376,7 +376,7 @@ namespace Unmanaged.interop
     // NativeFrameHandle.cs
     internal partial class NativeFrameHandle
     {
-        private unsafe void qdy()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CX* native = toPtr;
             if (native != null)
@@ -390,7 +390,7 @@ namespace Unmanaged.interop
     // NativeGroupHandle.cs
     internal partial class NativeGroupHandle
     {
-        private unsafe void qdm()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CZ* native = toPtr;
             if (native != null)
@@ -404,7 +404,7 @@ namespace Unmanaged.interop
     // NativeIndexHandle.cs
     internal partial class NativeIndexHandle
     {
-        private unsafe void qes()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CH* native = toPtr;
             if (native != null)
@@ -418,7 +418,7 @@ namespace Unmanaged.interop
     // NativeJobHandle.cs
     internal partial class NativeJobHandle
     {
-        private unsafe void qec()
+        private unsafe void ReleaseNative()
         {
             NativeRecordMike* native = toPtr;
             if (native != null)
@@ -432,7 +432,7 @@ namespace Unmanaged.interop
     // NativeListHandle.cs
     internal partial class NativeListHandle
     {
-        private unsafe void qda()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32BR* native = toPtr;
             if (native != null)
@@ -446,7 +446,7 @@ namespace Unmanaged.interop
     // NativePortHandle.cs
     internal partial class NativePortHandle
     {
-        private unsafe void qeg()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32Y* native = toPtr;
             if (native != null)
@@ -460,7 +460,7 @@ namespace Unmanaged.interop
     // NativeQueueHandle.cs
     internal partial class NativeQueueHandle
     {
-        private unsafe void qeu()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32DF* native = toPtr;
             if (native != null)
@@ -474,7 +474,7 @@ namespace Unmanaged.interop
     // NativeRecordHandle.cs
     internal partial class NativeRecordHandle
     {
-        private unsafe void qcq()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32AX* native = toPtr;
             if (native != null)
@@ -488,7 +488,7 @@ namespace Unmanaged.interop
     // NativeRegionHandle.cs
     internal partial class NativeRegionHandle
     {
-        private unsafe void qde()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CB* native = toPtr;
             if (native != null)
@@ -502,7 +502,7 @@ namespace Unmanaged.interop
     // NativeSessionHandle.cs
     internal partial class NativeSessionHandle
     {
-        private unsafe void qcy()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32BD* native = toPtr;
             if (native != null)
@@ -516,7 +516,7 @@ namespace Unmanaged.interop
     // NativeStateHandle.cs
     internal partial class NativeStateHandle
     {
-        private unsafe void qcm()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32CA* native = toPtr;
             if (native != null)
@@ -530,7 +530,7 @@ namespace Unmanaged.interop
     // NativeStreamHandle.cs
     internal partial class NativeStreamHandle
     {
-        private unsafe void qey()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32V* native = toPtr;
             if (native != null)
@@ -544,7 +544,7 @@ namespace Unmanaged.interop
     // NativeTableHandle.cs
     internal partial class NativeTableHandle
     {
-        private unsafe void qdu()
+        private unsafe void ReleaseNative()
         {
             NativeRecordKilo* native = toPtr;
             if (native != null)
@@ -558,7 +558,7 @@ namespace Unmanaged.interop
     // NativeTokenHandle.cs
     internal partial class NativeTokenHandle
     {
-        private unsafe void qek()
+        private unsafe void ReleaseNative()
         {
             NativeRecordOscar* native = toPtr;
             if (native != null)
@@ -572,7 +572,7 @@ namespace Unmanaged.interop
     // NativeVolumeHandle.cs
     internal partial class NativeVolumeHandle
     {
-        private unsafe void qeo()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32N* native = toPtr;
             if (native != null)
@@ -586,7 +586,7 @@ namespace Unmanaged.interop
     // NativeZoneHandle.cs
     internal partial class NativeZoneHandle
     {
-        private unsafe void qfc()
+        private unsafe void ReleaseNative()
         {
             NativeBlock32T* native = toPtr;
             if (native != null)
@@ -600,7 +600,7 @@ namespace Unmanaged.interop
     // RestorationTypeHandle.cs
     internal partial class RestorationTypeHandle
     {
-        private unsafe void qdc()
+        private unsafe void ReleaseNative()
         {
             SiSRestorationTypeInfo* native = toPtr;
             if (native != null)
@@ -614,7 +614,7 @@ namespace Unmanaged.interop
     // ToothHandle.cs
     internal partial class ToothHandle
     {
-        private unsafe void qdk()
+        private unsafe void ReleaseNative()
         {
             SiSToothInfo* native = toPtr;
             if (native != null)

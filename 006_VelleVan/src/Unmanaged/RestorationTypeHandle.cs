@@ -13,12 +13,12 @@ namespace Unmanaged
 		{
 			private void Destroy()
 			{
-				qdc();
+				ReleaseNative();
 			}
 
 			/// <summary>
-			/// Only the disposing path disposes the context. The finally disposes it even if qdc
-			/// throws, and the other path runs qdc alone.
+			/// Only the disposing path disposes the context. The finally disposes it even if ReleaseNative
+			/// throws, and the other path runs ReleaseNative alone.
 			/// </summary>
 			[HandleProcessCorruptedStateExceptions]
 			protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -27,7 +27,7 @@ namespace Unmanaged
 				{
 					try
 					{
-						qdc();
+						ReleaseNative();
 					}
 					finally
 					{
@@ -36,7 +36,7 @@ namespace Unmanaged
 				}
 				else
 				{
-					qdc();
+					ReleaseNative();
 				}
 			}
 

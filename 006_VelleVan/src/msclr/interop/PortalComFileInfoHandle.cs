@@ -9,12 +9,12 @@ namespace msclr.interop
 
         private void m_free_resources()
         {
-            this.odg();
+            this.ReleaseNative();
         }
 
         /// <summary>
-        /// With disposing true, odg runs and the context is then disposed even if odg throws;
-        /// otherwise only odg runs.
+        /// With disposing true, ReleaseNative runs and the context is then disposed even if ReleaseNative throws;
+        /// otherwise only ReleaseNative runs.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -22,7 +22,7 @@ namespace msclr.interop
             {
                 try
                 {
-                    odg();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -31,8 +31,8 @@ namespace msclr.interop
             }
             else
             {
-                // Only odg runs here; the context is not touched.
-                odg();
+                // Only ReleaseNative runs here; the context is not touched.
+                ReleaseNative();
             }
         }
 

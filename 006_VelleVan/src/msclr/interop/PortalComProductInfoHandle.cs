@@ -9,12 +9,12 @@ namespace msclr.interop
 
         private void m_free_resources()
         {
-            this.ocw();
+            this.ReleaseNative();
         }
 
         /// <summary>
-        /// With disposing true, ocw runs and the context is then disposed even if ocw throws;
-        /// otherwise only ocw runs.
+        /// With disposing true, ReleaseNative runs and the context is then disposed even if ReleaseNative throws;
+        /// otherwise only ReleaseNative runs.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -22,7 +22,7 @@ namespace msclr.interop
             {
                 try
                 {
-                    ocw();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -31,8 +31,8 @@ namespace msclr.interop
             }
             else
             {
-                // Only ocw runs on this path; the context is untouched.
-                ocw();
+                // Only ReleaseNative runs on this path; the context is untouched.
+                ReleaseNative();
             }
         }
 

@@ -9,12 +9,12 @@ namespace msclr.interop
 
         private void m_free_resources()
         {
-            this.ods();
+            this.ReleaseNative();
         }
 
         /// <summary>
-        /// With disposing true, ods runs and the context is then disposed even if ods throws;
-        /// otherwise only ods runs.
+        /// With disposing true, ReleaseNative runs and the context is then disposed even if ReleaseNative throws;
+        /// otherwise only ReleaseNative runs.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -22,7 +22,7 @@ namespace msclr.interop
             {
                 try
                 {
-                    ods();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -31,8 +31,8 @@ namespace msclr.interop
             }
             else
             {
-                // Only ods runs here; the context is not touched.
-                ods();
+                // Only ReleaseNative runs here; the context is not touched.
+                ReleaseNative();
             }
         }
 

@@ -307,7 +307,7 @@ namespace msclr.interop
     // PortalComFileInfoHandle.cs
     internal partial class PortalComFileInfoHandle
     {
-        private unsafe void odg()
+        private unsafe void ReleaseNative()
         {
             SiSPortalComFileInfo* native = toPtr;
             if (native != null)
@@ -321,7 +321,7 @@ namespace msclr.interop
     // PortalComProductInfoHandle.cs
     internal partial class PortalComProductInfoHandle
     {
-        private unsafe void ocw()
+        private unsafe void ReleaseNative()
         {
             SiSPortalComProductInfo* native = toPtr;
             if (native != null)
@@ -335,7 +335,7 @@ namespace msclr.interop
     // PortalComRestorationElementHandle.cs
     internal partial class PortalComRestorationElementHandle
     {
-        private unsafe void ods()
+        private unsafe void ReleaseNative()
         {
             SiSPortalComRestorationElement* native = toPtr;
             if (native != null)
@@ -349,7 +349,7 @@ namespace msclr.interop
     // PortalComShadeInfoHandle.cs
     internal partial class PortalComShadeInfoHandle
     {
-        private unsafe void odo()
+        private unsafe void ReleaseNative()
         {
             SiSPortalComShadeInfo* native = toPtr;
             if (native != null)
@@ -559,7 +559,7 @@ namespace msclr.interop
     // SelectionListKeyHandle2.cs
     internal partial class SelectionListKeyHandle2
     {
-        private unsafe void nyp()
+        private unsafe void ReleaseNative()
         {
             SiCNewMillSelectionListKey* native = toPtr;
             if (native != null)
@@ -573,7 +573,7 @@ namespace msclr.interop
     // UsedBurHandle.cs
     internal partial class UsedBurHandle
     {
-        private unsafe void nyl()
+        private unsafe void ReleaseNative()
         {
             SiSNewMillUsedBur* native = toPtr;
             if (native != null)

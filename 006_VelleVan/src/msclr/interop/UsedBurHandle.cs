@@ -9,12 +9,12 @@ namespace msclr.interop
 
         private void m_free_resources()
         {
-            this.nyl();
+            this.ReleaseNative();
         }
 
         /// <summary>
-        /// With disposing true, nyl runs and then the context is disposed even if nyl throws;
-        /// otherwise only nyl runs.
+        /// With disposing true, ReleaseNative runs and then the context is disposed even if ReleaseNative throws;
+        /// otherwise only ReleaseNative runs.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -22,7 +22,7 @@ namespace msclr.interop
             {
                 try
                 {
-                    nyl();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -31,8 +31,8 @@ namespace msclr.interop
             }
             else
             {
-                // The managed context is left alone on this path, only nyl runs.
-                nyl();
+                // The managed context is left alone on this path, only ReleaseNative runs.
+                ReleaseNative();
             }
         }
 
