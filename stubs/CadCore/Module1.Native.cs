@@ -60,7 +60,7 @@ internal static unsafe partial class Module1
     internal static long DefWindowProcW(HWND__* hWnd, uint msg, ulong wParam, long lParam) { return 0; }
 
     // ATL strings: the record starts with the pointer to its UTF-16 text.
-    internal static ushort* lpq(AtlStringRef* s) { return (ushort*)((AtlStringRef*)s)->m_pszData; }
+    internal static ushort* lpq(AtlStringRef* s) { return (ushort*)s->m_pszData; }
 
     internal static void lpg(void* s)
     {

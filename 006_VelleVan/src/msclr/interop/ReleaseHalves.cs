@@ -11,7 +11,7 @@ namespace msclr.interop
             NativeBlock32B* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -24,7 +24,7 @@ namespace msclr.interop
             NativeBlock32C* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -37,7 +37,7 @@ namespace msclr.interop
             NativeBlock32D* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -50,7 +50,7 @@ namespace msclr.interop
             NativeBlock32F* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -63,7 +63,7 @@ namespace msclr.interop
             NativeBlock32BY* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -76,7 +76,7 @@ namespace msclr.interop
             NativeBlock32J* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -89,7 +89,7 @@ namespace msclr.interop
             NativeBlock32I* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -102,7 +102,7 @@ namespace msclr.interop
             SiSConfigInfo* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -115,7 +115,7 @@ namespace msclr.interop
             NativeBlock32W* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -128,7 +128,7 @@ namespace msclr.interop
             SiSRangeInfo* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -141,7 +141,7 @@ namespace msclr.interop
             NativeBlock32BV* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -154,7 +154,7 @@ namespace msclr.interop
             NativeBlock32Z* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -167,7 +167,7 @@ namespace msclr.interop
             SiSDesignModeInfo* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -180,7 +180,7 @@ namespace msclr.interop
             NativeBlock32AD* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -193,7 +193,7 @@ namespace msclr.interop
             NativeBlock32AG* target = toPtr;
             if (target != null)
             {
-                NativeMethods.Delete((void*)target);
+                NativeMethods.Delete(target);
                 toPtr = null;
             }
         }
@@ -368,7 +368,7 @@ namespace msclr.interop
             NativeBlock32CU* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -381,7 +381,7 @@ namespace msclr.interop
             NativeBlock32AS* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -394,7 +394,7 @@ namespace msclr.interop
             NativeBlock32CJ* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -407,7 +407,7 @@ namespace msclr.interop
             NativeBlock32CK* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -420,7 +420,7 @@ namespace msclr.interop
             SiSMultiblockAdapterItemInfo* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -433,7 +433,7 @@ namespace msclr.interop
             NativeBlock32BJ* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -446,7 +446,7 @@ namespace msclr.interop
             SiSImplantConnectionTypeInfo* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -459,7 +459,7 @@ namespace msclr.interop
             NativeBlock32AM* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -472,7 +472,7 @@ namespace msclr.interop
             NativeWz* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -485,7 +485,7 @@ namespace msclr.interop
             NativeBlock32CI* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -498,7 +498,7 @@ namespace msclr.interop
             SiCSelectionListKey* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -511,7 +511,7 @@ namespace msclr.interop
             SiCMenuKey* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -524,7 +524,7 @@ namespace msclr.interop
             SiSAddDeviceInfoResponse* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -537,7 +537,7 @@ namespace msclr.interop
             SiSMessageWFAMenuSelectedData* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -550,7 +550,7 @@ namespace msclr.interop
             NativeBzy* delete_me = toPtr;
             if (delete_me != null)
             {
-                Module1.delete((void*)delete_me);
+                Module1.delete(delete_me);
                 toPtr = null;
             }
         }
@@ -593,7 +593,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
@@ -607,7 +607,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
@@ -621,7 +621,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
@@ -636,7 +636,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
@@ -650,7 +650,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
@@ -664,7 +664,7 @@ namespace msclr.interop
             if (toVar != null)
             {
                 NativeMemory.Destroy(toVar);
-                NativeMemory.Delete((void*)toVar);
+                NativeMemory.Delete(toVar);
                 toPtr = null;
             }
         }
