@@ -135,8 +135,8 @@ namespace ServiceAgents
 // Hier wird der Patient über die ID ermittelt
             try
             {
-                var dummy0 = GetPatientProperties(patientData);
-                var patientDataSiX = _sidexisManager.GetPatientList(0, 0, dummy0);
+                var patientFilter = GetPatientProperties(patientData);
+                var patientDataSiX = _sidexisManager.GetPatientList(0, 0, patientFilter);
                 var patientDataSi = patientDataSiX as CDtoPatientData[] ?? patientDataSiX.ToArray();
                 var orderList = from s in patientDataSi
                                 orderby s.LastName, s.FirstName
@@ -144,10 +144,10 @@ namespace ServiceAgents
 
                 // The "&cardId=" filter is only produced when a CardId is set, so this is the same
                 // as asking whether CardId is non-empty.
-                var cardIdExists = dummy0.Contains("cardId");
-                var patientAdded = dummy0.Contains("firstName") ||
-                                   dummy0.Contains("lastName") ||
-                                   dummy0.Contains("dateOfBirth") ||
+                var cardIdExists = patientFilter.Contains("cardId");
+                var patientAdded = patientFilter.Contains("firstName") ||
+                                   patientFilter.Contains("lastName") ||
+                                   patientFilter.Contains("dateOfBirth") ||
                                    (!string.IsNullOrEmpty(patientData.FirstName) && !string.IsNullOrEmpty(patientData.LastName) && !string.IsNullOrEmpty(patientData.BirthDate));
 
                 if (cardIdExists)

@@ -19,7 +19,7 @@ internal partial class Module1 {
     /// Nothing is released here; the call exists only so callers have a uniform release entry
     /// point.
     /// </summary>
-    internal static unsafe void delete(void* A_0, void* A_1) {
+    internal static unsafe void delete(void* p, void* place) {
     }
 
     /// <summary>

@@ -35,10 +35,10 @@ namespace SiCommonPortalController
 
 				if ( portalmanagerData != null ) 
 				{
-					bool success2 = await portalmanagerData.PortalClient.StartAsync(orderToSend, this.userLoginData, null);
+					bool started = await portalmanagerData.PortalClient.StartAsync(orderToSend, this.userLoginData, null);
 
 					// in the GUI the CreateOrderButton is only enabled, if the GUI accepted the new order.
-					if (success2)
+					if (started)
 					{
 						// store the new order text data for a next StartStorePathOrderButton-action
 						portalmanagerData.Order = orderToSend;

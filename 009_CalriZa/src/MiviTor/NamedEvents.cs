@@ -8,15 +8,15 @@ namespace MiviTor {
         /// event, and then initialState and mode are not applied.
         /// </summary>
         public static EventWaitHandle OpenOrCreate(string name, bool initialState, EventResetMode mode) {
-            EventWaitHandle handler = null;
+            EventWaitHandle waitHandle = null;
 
             try {
-                handler = EventWaitHandle.OpenExisting(name);
+                waitHandle = EventWaitHandle.OpenExisting(name);
             } catch (WaitHandleCannotBeOpenedException ) {
-                handler = new EventWaitHandle(initialState, mode, name);
+                waitHandle = new EventWaitHandle(initialState, mode, name);
             }
 
-            return handler;
+            return waitHandle;
         }
 
         /// <summary>
@@ -27,19 +27,19 @@ namespace MiviTor {
             const int retries = 100;
             const int milisecs = 50;
 
-            EventWaitHandle handler = null;
+            EventWaitHandle waitHandle = null;
 
             // i goes up by the sleep time and stops at retries + 1 = 101, so there are at most
             // three attempts (i = 0, 50, 100), about 100 ms of waiting.
-            for (int retry = retries + 1, i = 0; (null == handler) && (i < retry); i += milisecs) {
+            for (int retry = retries + 1, i = 0; (null == waitHandle) && (i < retry); i += milisecs) {
                 try {
-                    handler = EventWaitHandle.OpenExisting(name);
+                    waitHandle = EventWaitHandle.OpenExisting(name);
                 } catch (WaitHandleCannotBeOpenedException) {
                     Thread.Sleep(milisecs);
                 }
             }
 
-            return handler;
+            return waitHandle;
         }
     }
 }
