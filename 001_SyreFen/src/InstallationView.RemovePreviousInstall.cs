@@ -64,7 +64,7 @@ namespace SyreFen
             if (!string.IsNullOrEmpty(m_DetectedInstallRoot) && !string.IsNullOrEmpty(m_DetectedApplicationPath))
             {
                 string sDirectory = m_InstallDir;
-                if (m_bReplaceOldversion) // #768 replace new installed version with previous install folder
+                if (m_bReplaceOldversion) // replace new installed version with previous install folder
                     sDirectory = m_DetectedApplicationPath;
 
                 // Only updated when both detected values are set. Otherwise m_bNoOtherEvvovikApps
@@ -111,7 +111,7 @@ namespace SyreFen
             Model.Engine.Log(LogLevel.Verbose, "IV: DetectedVersionPolicy=" + m_DetectedVersionPolicy);
 
 
-            //Copy config files to temp folder, before they will be deleted (#782)
+            //Copy config files to temp folder, before they will be deleted
             if (!m_bNoPreviousInstall && m_bTakeOverConfigFiles)
             {
                 // Must run before DeleteDirectory(m_DetectedApplicationPath) below, which removes
