@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using System.Threading.Tasks;
-using SiCommonPortalController.Microsoft.Support.Workflow.Security;
 using SiCommonPortalController.SiCPortalLogin;
 using SiCommonPortalInterface;
 using SiCommonPortalInterface.PortalOrder;

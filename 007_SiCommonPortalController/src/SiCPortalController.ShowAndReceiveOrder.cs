@@ -8,7 +8,6 @@ using SiCommonPortalInterface.PortalOpenOrder;
 using SiCommonPortalInterface.PortalCheckIn;
 using SiCommonPortalInterface.Portal3DModel;
 using System.Threading.Tasks;
-using SiControlsCommon;
 
 namespace SiCommonPortalController
 {

@@ -1,7 +1,6 @@
 using SiCommonPortalController.StepMenu;
 using SiCommonPortalInterface;
 
-using FenraNo.Position;
 using FenraNo.StepMenu;
 using System;
 using System.Threading;

@@ -1,4 +1,3 @@
-using FenraNo.Position;
 using FenraNo.StepMenu;
 using System.Windows;
 using SiCommonPortalInterface;
