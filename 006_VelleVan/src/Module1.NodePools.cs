@@ -1501,9 +1501,9 @@ internal unsafe partial class Module1
         {
             // The decrement is taken before the exit callback, so only the caller that brings gsj
             // to zero runs the final lnp step after the callback.
-            bool flag = Interlocked.Decrement(ref Module1.gsj) == 0;
+            bool isLastDomain = Interlocked.Decrement(ref Module1.gsj) == 0;
             Module1.RunAppExitCallback();
-            if (flag)
+            if (isLastDomain)
             {
                 Module1.lnp();
             }
@@ -1519,9 +1519,9 @@ internal unsafe partial class Module1
         {
             // Same teardown as the unload event, but without the once-only guard. Any failure here
             // is wrapped together with the original load failure.
-            bool flag = Interlocked.Decrement(ref Module1.gsj) == 0;
+            bool isLastDomain = Interlocked.Decrement(ref Module1.gsj) == 0;
             Module1.RunAppExitCallback();
-            if (flag)
+            if (isLastDomain)
             {
                 Module1.lnp();
             }

@@ -44,14 +44,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSNewMillSelectBurSets* ptr;
-            SiSNewMillSelectBurSets* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSNewMillSelectBurSets* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hmn runs on the object before delete frees it.
-                Module1.hmn(ptr);
-                Module1.delete(ptr);
+                Module1.hmn(native);
+                Module1.delete(native);
                 // Nulling toPtr keeps repeated Dispose calls from deleting the same memory twice.
                 toPtr = null;
             }

@@ -45,14 +45,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSConfigDeviceInfo* ptr;
-            SiSConfigDeviceInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSConfigDeviceInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // Runs hmk on the object before delete frees its memory.
-                Module1.hmk(ptr);
-                Module1.delete(ptr);
+                Module1.hmk(native);
+                Module1.delete(native);
                 // Clearing the pointer makes a second Dispose a no-op instead of a double delete.
                 toPtr = null;
             }

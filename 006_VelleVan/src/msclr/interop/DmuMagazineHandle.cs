@@ -44,14 +44,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSDMUMagazine* ptr;
-            SiSDMUMagazine* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSDMUMagazine* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hmu runs on the object before delete frees its memory.
-                Module1.hmu(ptr);
-                Module1.delete(ptr);
+                Module1.hmu(native);
+                Module1.delete(native);
                 // Clearing the pointer turns a second Dispose into a no-op.
                 toPtr = null;
             }

@@ -44,15 +44,13 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSPortalComCaseInfo* ptr;
-            SiSPortalComCaseInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSPortalComCaseInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // The pointer is cast to ATL.AtlCaseRef* for lpg, which runs before delete frees
                 // the memory.
-                Module1.lpg((ATL.AtlCaseRef*)ptr);
-                Module1.delete(ptr);
+                Module1.lpg((ATL.AtlCaseRef*)native);
+                Module1.delete(native);
                 // Nulling toPtr makes a repeated Dispose skip the delete.
                 toPtr = null;
             }

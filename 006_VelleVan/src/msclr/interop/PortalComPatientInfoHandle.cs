@@ -44,14 +44,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSPortalComPatientInfo* ptr;
-            SiSPortalComPatientInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSPortalComPatientInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // htk runs on the object before delete frees its memory.
-                Module1.htk(ptr);
-                Module1.delete(ptr);
+                Module1.htk(native);
+                Module1.delete(native);
                 // Clearing the pointer guards against a double delete.
                 toPtr = null;
             }

@@ -44,14 +44,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSPortalComRestorationInfo* ptr;
-            SiSPortalComRestorationInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSPortalComRestorationInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // htz runs on the object before delete frees its memory.
-                Module1.htz(ptr);
-                Module1.delete(ptr);
+                Module1.htz(native);
+                Module1.delete(native);
                 // Nulling toPtr keeps repeated Dispose calls from deleting the same memory twice.
                 toPtr = null;
             }

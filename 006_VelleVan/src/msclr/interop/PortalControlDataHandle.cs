@@ -45,14 +45,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSMessageGUIPortalControlData* ptr;
-            SiSMessageGUIPortalControlData* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSMessageGUIPortalControlData* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hsr runs on the object before delete frees its memory.
-                Module1.hsr(ptr);
-                Module1.delete(ptr);
+                Module1.hsr(native);
+                Module1.delete(native);
                 // Clearing the pointer turns a second Dispose into a no-op.
                 toPtr = null;
             }

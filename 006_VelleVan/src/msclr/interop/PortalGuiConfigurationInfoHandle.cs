@@ -45,14 +45,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSPortalGuiConfigurationInfo* ptr;
-            SiSPortalGuiConfigurationInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSPortalGuiConfigurationInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hso runs on the object before delete frees its memory.
-                Module1.hso(ptr);
-                Module1.delete(ptr);
+                Module1.hso(native);
+                Module1.delete(native);
                 // Nulling toPtr keeps a repeated Dispose from deleting the same memory twice.
                 toPtr = null;
             }

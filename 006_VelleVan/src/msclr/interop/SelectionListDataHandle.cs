@@ -45,14 +45,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSMessageGUINewMillSelectionListData* ptr;
-            SiSMessageGUINewMillSelectionListData* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSMessageGUINewMillSelectionListData* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hnd runs on the object before delete frees its memory.
-                Module1.hnd(ptr);
-                Module1.delete(ptr);
+                Module1.hnd(native);
+                Module1.delete(native);
                 // Nulling toPtr makes a repeated Dispose skip the delete.
                 toPtr = null;
             }

@@ -44,14 +44,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSConfigDeviceServiceInfo* ptr;
-            SiSConfigDeviceServiceInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSConfigDeviceServiceInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hna runs on the object before delete frees its memory.
-                Module1.hna(ptr);
-                Module1.delete(ptr);
+                Module1.hna(native);
+                Module1.delete(native);
                 // Clearing the pointer makes later Dispose calls free nothing.
                 toPtr = null;
             }

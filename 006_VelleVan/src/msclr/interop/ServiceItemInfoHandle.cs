@@ -45,14 +45,12 @@ namespace msclr.interop
 
         private unsafe void ReleaseNative()
         {
-            SiSConfigDeviceServiceItemInfo* ptr;
-            SiSConfigDeviceServiceItemInfo* ptr1 = toPtr;
-            if (ptr1 != null)
+            SiSConfigDeviceServiceItemInfo* native = toPtr;
+            if (native != null)
             {
-                ptr = ptr1;
                 // hmx runs on the object before delete frees its memory.
-                Module1.hmx(ptr);
-                Module1.delete(ptr);
+                Module1.hmx(native);
+                Module1.delete(native);
                 // Nulling toPtr guards against a double delete when Dispose is called again.
                 toPtr = null;
             }
