@@ -8,20 +8,19 @@ namespace interop {
         private unsafe SiSPortalComOrder *toPtr;
         private readonly marshal_context context;            
         
-        private void __sep_destructor() {
-            __destructor();
+        private void Destroy() {
+            ReleaseNative();
         }
         
-        private unsafe void __destructor() {
+        private unsafe void ReleaseNative() {
             // The pointer is copied and toPtr is set to null after freeing, so a second Dispose or
             // a later finalizer finds null and frees nothing twice.
-            SiSPortalComOrder *_ptr = toPtr;
-            if (_ptr != null) {
-                            SiSPortalComOrder *nptr = _ptr;
+            SiSPortalComOrder *native = toPtr;
+            if (native != null) {
                 // Module1.htm runs on the object before Module1.delete releases its memory, so
                 // this order must stay as it is.
-                Module1.htm( nptr );
-                Module1.delete( nptr );
+                Module1.htm( native );
+                Module1.delete( native );
                         toPtr = null;
             }
         }
@@ -34,7 +33,7 @@ namespace interop {
                 try
                 {
                     // call destructor if we are disposing
-                    __destructor();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -42,7 +41,7 @@ namespace interop {
                 }
             } else{
                 // call destructor if we are finalizing
-                __destructor();   
+                ReleaseNative();   
             }
         }
         

@@ -8,20 +8,19 @@ namespace interop {
         private unsafe SiSPortalComReceiveOrder *toPtr;
         private readonly marshal_context context;            
         
-        private void __sep_destructor() {
-            __destructor();
+        private void Destroy() {
+            ReleaseNative();
         }
         
-        private unsafe void __destructor() {
-            SiSPortalComReceiveOrder *_ptr = toPtr;
+        private unsafe void ReleaseNative() {
+            SiSPortalComReceiveOrder *native = toPtr;
             // toPtr is set to null after freeing, so repeated Dispose calls and the finalizer
             // never free the same pointer twice.
-            if (_ptr != null) {
-                            SiSPortalComReceiveOrder *nptr = _ptr;                
+            if (native != null) {
                 // Module1.hvm runs before Module1.delete, while the object is still valid;
                 // swapping the two would call it on freed memory.
-                Module1.hvm( nptr );
-                Module1.delete( nptr );
+                Module1.hvm( native );
+                Module1.delete( native );
                         toPtr = null;
             }
         }
@@ -34,7 +33,7 @@ namespace interop {
                 try
                 {
                     // call destructor if we are disposing
-                    __destructor();
+                    ReleaseNative();
                 }
                 finally
                 {
@@ -42,7 +41,7 @@ namespace interop {
                 }
             } else{
                 // call destructor if we are finalizing
-                __destructor();   
+                ReleaseNative();   
             }
         }
         
