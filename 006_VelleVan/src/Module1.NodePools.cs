@@ -1358,13 +1358,13 @@ internal unsafe partial class Module1
     internal static void ReleaseThumbnailResponse(SiSThumbnailResponseInfo *d)
     {
         // Restoration updates go through the same release path, so both record types must share
-        // the layout that lpg expects.
-        Module1.lpg((ATL.AtlCaseRef *)d);
+        // the layout that DestroyAtlString expects.
+        Module1.DestroyAtlString((ATL.AtlCaseRef *)d);
     }
     
     internal static void ReleaseRestorationUpdate(SiSRestorationCreatedUpdateInfo *d)
     {
-        Module1.lpg((ATL.AtlCaseRef *)d);
+        Module1.DestroyAtlString((ATL.AtlCaseRef *)d);
     }
     
     internal static bool IsNativeDllMainPending()
@@ -1453,7 +1453,7 @@ internal unsafe partial class Module1
     {
         // The message is handed over first, so a failure while initializing the default appdomain
         // is reported with this text.
-        Module1.lnx((NativeModuleHandle *)d, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+        Module1.SetLoadFailureMessage((NativeModuleHandle *)d, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
         Module1.lmy();
     }
     
@@ -1463,7 +1463,7 @@ internal unsafe partial class Module1
     {
         // The message is handed over first, so a failure during registration is reported with this
         // text.
-        Module1.lnx((NativeModuleHandle *)d, "The C++ module failed to load during registration for the unload events.\n");
+        Module1.SetLoadFailureMessage((NativeModuleHandle *)d, "The C++ module failed to load during registration for the unload events.\n");
         Module1.RegisterUnloadHandler(new EventHandler(Module1.OnUnloadEvent));
     }
     

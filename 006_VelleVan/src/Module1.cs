@@ -5,14 +5,14 @@ using System.Security;
 
 internal partial class Module1 {
     internal static unsafe void ReleaseStdMessage(StdMessageHandle* d) {
-        gww(d, true, 0);
+        DeleteMessageHandle(d, true, 0);
     }
 
     /// <summary>
-    /// Passes the eight-byte handle value stored at d to lpf, not the address of the holder itself.
+    /// Passes the eight-byte handle value stored at d to FreeGcHandle, not the address of the holder itself.
     /// </summary>
     internal static unsafe void ReleaseManagedHandle(ManagedHandleRef* d) {
-        lpf(*(long*)d);
+        FreeGcHandle(*(long*)d);
     }
 
     /// <summary>
@@ -822,7 +822,7 @@ internal partial class Module1 {
     }
 
     /// <summary>
-    /// A null string pointer from lpq is kept as a null GUID rather than an empty string. Otherwise
+    /// A null string pointer from GetAtlStringText is kept as a null GUID rather than an empty string. Otherwise
     /// the UTF-16 text up to its terminating zero is copied into a new managed string, so the
     /// result does not depend on native memory afterwards.
     /// </summary>
@@ -832,7 +832,7 @@ internal partial class Module1 {
         string a;
 
         t = new VelleVan.Consts.SiSPortalComDongleInfo();
-        i = lpq((AtlStringRef*)from);
+        i = GetAtlStringText((AtlStringRef*)from);
         if (i == null) {
             a = null;
         } else {
@@ -843,7 +843,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe void ReleasePortalComCaseInfo(SiSPortalComCaseInfo* d) {
-        lpg((AtlCaseRef*)d);
+        DestroyAtlString((AtlCaseRef*)d);
     }
 
     /// <summary>
@@ -856,7 +856,7 @@ internal partial class Module1 {
         string a;
 
         t = new VelleVan.Consts.SiSPortalComCaseInfo();
-        i = lpq((AtlStringRef*)from);
+        i = GetAtlStringText((AtlStringRef*)from);
         if (i == null) {
             a = null;
         } else {

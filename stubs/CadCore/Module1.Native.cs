@@ -54,26 +54,26 @@ internal static unsafe partial class Module1
     internal static bool lmv() { return !gsi; }
     internal static void lmy() { }
     internal static void lnp() { }
-    internal static void lnx(NativeModuleHandle* d, string sFailureMessage) { }
+    internal static void SetLoadFailureMessage(NativeModuleHandle* d, string sFailureMessage) { }
 
     /// <summary>No window system here: every message gets the default answer 0.</summary>
     internal static long DefWindowProcW(HWND__* hWnd, uint msg, ulong wParam, long lParam) { return 0; }
 
     // ATL strings: the record starts with the pointer to its UTF-16 text.
-    internal static ushort* lpq(AtlStringRef* s) { return (ushort*)s->m_pszData; }
+    internal static ushort* GetAtlStringText(AtlStringRef* s) { return (ushort*)s->m_pszData; }
 
-    internal static void lpg(void* s)
+    internal static void DestroyAtlString(void* s)
     {
         free(((AtlStringRef*)s)->m_pszData);
         ((AtlStringRef*)s)->m_pszData = null;
     }
 
-    internal static void DestroyCaseRef(ATL.AtlCaseRef* s) { lpg(s); }
+    internal static void DestroyCaseRef(ATL.AtlCaseRef* s) { DestroyAtlString(s); }
 
     /// <summary>Frees the GCHandle whose value the holder keeps.</summary>
-    internal static void lpf(long hHandle) { GCHandle.FromIntPtr((IntPtr)hHandle).Free(); }
+    internal static void FreeGcHandle(long hHandle) { GCHandle.FromIntPtr((IntPtr)hHandle).Free(); }
 
-    internal static void gww(StdMessageHandle* d, bool bDelete, int nFlags) { if (bDelete) free(d); }
+    internal static void DeleteMessageHandle(StdMessageHandle* d, bool bDelete, int nFlags) { if (bDelete) free(d); }
 
     // Destructors of opaque records.
     internal static void hbh(void* p) { }

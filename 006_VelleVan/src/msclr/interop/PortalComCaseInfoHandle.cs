@@ -47,9 +47,9 @@ namespace msclr.interop
             SiSPortalComCaseInfo* native = toPtr;
             if (native != null)
             {
-                // The pointer is cast to ATL.AtlCaseRef* for lpg, which runs before delete frees
+                // The pointer is cast to ATL.AtlCaseRef* for DestroyAtlString, which runs before delete frees
                 // the memory.
-                Module1.lpg((ATL.AtlCaseRef*)native);
+                Module1.DestroyAtlString((ATL.AtlCaseRef*)native);
                 Module1.delete(native);
                 // Nulling toPtr makes a repeated Dispose skip the delete.
                 toPtr = null;
