@@ -366,20 +366,14 @@ namespace FenraNo.CustomControls
         private static void Target_Loaded(object sender, RoutedEventArgs e)
         {
             FrameworkElement connector = sender as FrameworkElement;
-            if (connector != null)
-            {
-                RegisterConnector(connector, _targets, connector.GetValue(TargetIdProperty));
-            }
+            RegisterConnector(connector, _targets, connector?.GetValue(TargetIdProperty));
             InvalidateConnection(sender as FrameworkElement);
         }
 
         private static void Source_Loaded(object sender, RoutedEventArgs e)
         {
             FrameworkElement connector = sender as FrameworkElement;
-            if (connector != null)
-            {
-                RegisterConnector(connector, _sources, connector.GetValue(SourceIdProperty));
-            }
+            RegisterConnector(connector, _sources, connector?.GetValue(SourceIdProperty));
             InvalidateConnection(sender as FrameworkElement, false);
         }
 
