@@ -28,9 +28,8 @@ namespace ServiceAgents
             if (e.Value != null) // SIDEXIS connected?
             {
                 patientManager.PdataDirectory = GetPdataDirectory(e.Value as CDtoPatientData);
-                // Only null counts as missing; GetPdataDirectory returns string.Empty for a null
-                // patient, and that is sent as a success.
-                if (patientManager.PdataDirectory == null) // SIDEXIS connected ... Patient not exists?
+                // Both GetPdataDirectory helpers return string.Empty for a missing folder.
+                if (string.IsNullOrEmpty(patientManager.PdataDirectory)) // SIDEXIS connected ... Patient not exists?
                 {
                     IDtoError errorMsg = new CDtoError
                     {

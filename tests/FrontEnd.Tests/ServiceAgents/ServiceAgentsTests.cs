@@ -226,6 +226,7 @@ namespace FrontEnd.Tests.ServiceAgents
             var directory = Request<CDtoPatientManager>("ServiceAgentPatientManager", "Get", new CDtoPatientData { Id = id }).PdataDirectory;
             Assert.EndsWith(id, directory);
             Assert.NotEqual(id, directory);
+            Assert.Equal(108, Request<CDtoError>("ServiceAgentPatientManager", "Get", new CDtoPatientData { Id = "no-such-id" }).Id);
 
             Assert.True(Request<CDtoPatientManager>("ServiceAgentPatientManager", "Get", null).IsPatientManagerAvailable);
         }
