@@ -29,9 +29,8 @@ namespace MiviTor {
 
             EventWaitHandle waitHandle = null;
 
-            // i goes up by the sleep time and stops at retries + 1 = 101, so there are at most
-            // three attempts (i = 0, 50, 100), about 100 ms of waiting.
-            for (int retry = retries + 1, i = 0; (null == waitHandle) && (i < retry); i += milisecs) {
+            // At most retries + 1 = 101 attempts, milisecs apart, about 5 s of waiting.
+            for (int retry = retries + 1, i = 0; (null == waitHandle) && (i < retry); i++) {
                 try {
                     waitHandle = EventWaitHandle.OpenExisting(name);
                 } catch (WaitHandleCannotBeOpenedException) {

@@ -18,6 +18,15 @@ namespace FrontEnd.Tests.CalriZa
                 found.Set();
                 Assert.True(created.WaitOne(1000));
             }
+
+            // An event another thread creates a few hundred milliseconds later is still found.
+            EventWaitHandle late = null;
+            var creator = new Thread(() => { Thread.Sleep(500); late = NamedEvents.OpenOrCreate(name + "_late", false, EventResetMode.ManualReset); });
+            creator.Start();
+            using (EventWaitHandle found = NamedEvents.OpenOrWait(name + "_late"))
+                Assert.NotNull(found);
+            creator.Join();
+            late.Dispose();
         }
 
         [Fact]
