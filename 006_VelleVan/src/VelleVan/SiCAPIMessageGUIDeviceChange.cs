@@ -18,13 +18,13 @@ namespace VelleVan
     public unsafe delegate void MsgProxy(SiCRTMessageGUIDeviceChange* rMessage);
 
     /// <summary>
-    /// Unlike the control handler, this one does not copy the message into m_pMessage, so
-    /// GetElement-style reads see older data.
+    /// Like the control handler, this one copies the delivered message into m_pMessage first.
     /// </summary>
     protected virtual unsafe void proxy(SiCRTMessageGUIDeviceChange* rMessage)
     {
       try
       {
+        *((SiCRTMessageGUIDeviceChange*)m_pMessage) = *rMessage;
         // With no subscriber the message is dropped without being marshaled.
         if (GetDelegate() != null)
         {

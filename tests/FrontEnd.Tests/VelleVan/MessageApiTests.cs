@@ -78,6 +78,16 @@ namespace FrontEnd.Tests.VelleVan
 
             control.Unregister(onControl);
             restoration.UnregisterAll();
+
+            // The delivered message is kept, so a Post hands its element back to the core.
+            var device = Handler<SiCAPIMessageGUIDeviceChange>();
+            device.Register(new SiCAPIMessageHandler<Consts.SiSDeviceChangeData>.MsgDelegate(d => { }));
+            var deviceChange = new SiCRTMessageGUIDeviceChange();
+            deviceChange.m_Header.m_eElement = 5;
+            Assert.True(SiCRTMessageCore.Deliver(deviceChange));
+            device.Post();
+            Assert.Equal(5, SiCRTMessageCore.Posted.Last().Element);
+            device.UnregisterAll();
         }
 
         [Fact]
