@@ -355,13 +355,19 @@ namespace SiCommonPortalController
             SiEPortalControlMessage controlMessage = initializePortalClientAssembly(controlData, environmentData, guiContainer, true);
             // Each of these three results triggers a single retry. The downloaded client assembly
             // is dropped and deleted, the failed client's entry is removed, and the client is
-            // initialized again with update checks off.
+            // initialized again with update checks off. A mode with no client type has no entry.
             // The result of the retry is returned as it is.
             if (controlMessage == SiEPortalControlMessage.ePortalControlClearCashAndReload 
                 || controlMessage == SiEPortalControlMessage.ePortalControlCashClared 
                 || controlMessage == SiEPortalControlMessage.ePortalControlInitializationFailed)
             {
-                RemovePortalClient(ConvertClientModeToType(controlData.m_infoConfigGui.m_ePortalClientModus));
+                try
+                {
+                    RemovePortalClient(ConvertClientModeToType(controlData.m_infoConfigGui.m_ePortalClientModus));
+                }
+                catch (ArgumentOutOfRangeException)
+                {
+                }
                 if (AssemblyController != null)
                 {
                     // The assembly reference is cleared before the file is deleted, so the retry

@@ -139,6 +139,9 @@ namespace FrontEnd.Tests.SiCommonPortalController
 
             Assert.Equal(SiEPortalControlMessage.ePortalControlDone, result);
             Assert.True(File.Exists(Path.Combine(portalFolder, PlugIn)));
+            // A mode with no client type fails both attempts, and the retry has no entry to remove.
+            Assert.Equal(SiEPortalControlMessage.ePortalControlInitializationFailed,
+                controller.Initialize(controlData(SiCPortalControlData.SiEPortalClientModus.InLabMini, "mini-1"), new SiCPortalEnvironmentData(), null));
         }
 
         [Fact]
