@@ -355,7 +355,7 @@ namespace SiCommonPortalController
             SiEPortalControlMessage controlMessage = initializePortalClientAssembly(controlData, environmentData, guiContainer, true);
             // Each of these three results triggers a single retry. The downloaded client assembly
             // is dropped and deleted, the failed client's entry is removed, and the client is
-            // initialized again with update checks off. A mode with no client type has no entry.
+            // initialized again with update checks off.
             // The result of the retry is returned as it is.
             if (controlMessage == SiEPortalControlMessage.ePortalControlClearCashAndReload 
                 || controlMessage == SiEPortalControlMessage.ePortalControlCashClared 
@@ -367,6 +367,7 @@ namespace SiCommonPortalController
                 }
                 catch (ArgumentOutOfRangeException)
                 {
+                    // A mode with no client type has no entry to remove.
                 }
                 if (AssemblyController != null)
                 {
