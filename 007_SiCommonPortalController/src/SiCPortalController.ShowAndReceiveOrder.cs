@@ -105,10 +105,10 @@ namespace SiCommonPortalController
 				
 				try
 				{
-					// Not a copy: newControlData is the same object as the calling client's
-					// control data, so setting READ_3DMODEL_ONLY below also changes the calling
-					// client's mode.
-					SiCPortalControlData newControlData = controlData;
+					// A copy, so setting READ_3DMODEL_ONLY below leaves the calling client's mode
+					// as it is.
+					SiCPortalControlData newControlData = new SiCPortalControlData { m_infoConfigGui = controlData.m_infoConfigGui, m_infoProduct = controlData.m_infoProduct,
+						m_sPortalClientId = controlData.m_sPortalClientId, Type = controlData.Type, ProgramId = controlData.ProgramId };
 					SiCPortalEnvironmentData newEnvironmentData = callingPortalClientData.EnvironmentData;
 
 					SiCPortalClientData newPortalClientData = this.getRunningPortalClient(clientType);

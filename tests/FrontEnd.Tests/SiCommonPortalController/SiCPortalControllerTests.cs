@@ -166,11 +166,16 @@ namespace FrontEnd.Tests.SiCommonPortalController
         [Fact]
         public async Task ShowOrderInCheckInClientFallsBackToCadClient()
         {
-            SiCPortalController controller = createWithClients(controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, "cad-1"));
+            SiCPortalControlData cad = controlData(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, "cad-1");
+            SiCPortalController controller = createWithClients(cad);
 
             await controller.OnShowOrderAsync(new SiCPortalOrder(), SiEPortalClientType.CLIENT_TYPE_CAD, SiEPortalClientType.PORTAL_CLIENT2);
 
             Assert.Contains("receive message eReceiveOrderMessageLoadCase cad-1", hostLog);
+            // The read-only viewer gets its own mode; the CAD client keeps its own.
+            await controller.OnShowOrderAsync(new SiCPortalOrder(), SiEPortalClientType.CLIENT_TYPE_CAD, SiEPortalClientType.PORTAL_CLIENT5);
+            Assert.Contains("visibility " + (int)SiEPortalVisibilityMode.BRING_TO_FRONT + " CLIENT_TYPE_VIEWER", hostLog);
+            Assert.Equal(SiCPortalControlData.SiEPortalClientModus.CLIENT_TYPE_CAD, cad.m_infoConfigGui.m_ePortalClientModus);
         }
 
         [Fact]
