@@ -64,8 +64,17 @@ namespace PInvoke
             if (stream == null)
               return false;
 
-            // Relies on Content-Length; -1 (unknown length) makes the array allocation throw,
-            // which is caught and reported as failure.
+            // Without Content-Length (-1, e.g. a chunked body) the body is read to its end.
+            if (response.ContentLength < 0)
+            {
+              using (var body = new MemoryStream())
+              {
+                stream.CopyTo(body);
+                _responseBytes = body.ToArray();
+              }
+              return true;
+            }
+
             var serverrespondedwithsomething = (int)response.ContentLength;
             _responseBytes = new byte[serverrespondedwithsomething];
             var offset = 0;

@@ -99,6 +99,32 @@ namespace FrontEnd.Tests.ServiceAgents
             var dateTime = Request<CDtoDateTime>("ServiceAgentDateTime", "Get", null);
             Assert.InRange(dateTime.DateTime, DateTime.Now.AddMinutes(-1), DateTime.Now);
             Assert.Equal(dateTime.DateTime.ToShortDateString(), dateTime.Date);
+
+            // A service that answers without Content-Length (chunked) is read as well.
+            int port;
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            var server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            try
+            {
+                server.GetContextAsync().ContinueWith(request =>
+                {
+                    request.Result.Response.ContentType = "application/json";
+                    request.Result.Response.SendChunked = true;
+                    byte[] answer = Encoding.UTF8.GetBytes("\"2026-12-17T10:11:12\"");
+                    request.Result.Response.OutputStream.Write(answer, 0, answer.Length);
+                    request.Result.Response.Close();
+                });
+                var service = new WebService<DateTime>();
+                Assert.True(service.GetWebResponseData(server.Prefixes.First() + "PatientData/DateTime", "application/xml", DateTime.Now, "Get", out string error), error);
+                Assert.Equal(new DateTime(2026, 12, 17, 10, 11, 12), service.GetData());
+            }
+            finally
+            {
+                server.Close();
+            }
         }
 
         [Fact]
