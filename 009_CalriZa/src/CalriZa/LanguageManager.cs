@@ -297,9 +297,9 @@ namespace CalriZa
                     xmlnodename = childNode.Name;
                     if (!String.IsNullOrEmpty(xmlnodename))
                     {
-                        // An element without a Content attribute throws here and ends the read for
-                        // the rest of the file. A repeated element name also throws in Add below.
-                        xmlnodecontent = childNode.Attributes.GetNamedItem(@"Content").Value;
+                        // A comment, or an element without a Content attribute, gives no content and
+                        // is skipped. A repeated element name throws in Add below and ends the read.
+                        xmlnodecontent = childNode.Attributes?.GetNamedItem(@"Content")?.Value;
 
                         if (!String.IsNullOrEmpty(xmlnodecontent))
                         {

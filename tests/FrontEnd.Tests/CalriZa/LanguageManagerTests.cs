@@ -17,6 +17,11 @@ namespace FrontEnd.Tests.CalriZa
             Assert.Equal("en-US", LanguageManager.GetSelLang().languageCode);
             Assert.Equal("Next", LanguageManager.ResolveText("Next"));
             Assert.Contains(LanguageManager.GetNativeNameFromLangCode("en-US"), LanguageManager.GetLangs());
+
+            // A comment or an element without Content is skipped; the tags after it are still read.
+            string file = "<InstallerFrame><!-- note --><NoContent /><AfterComment Content=\"read\" /></InstallerFrame>";
+            Assert.True(LanguageManager.readLangDocstream(LanguageManager.getSelLangIndex(), new MemoryStream(System.Text.Encoding.UTF8.GetBytes(file))));
+            Assert.Equal("read", LanguageManager.ResolveText("AfterComment"));
         }
 
         [Fact]
