@@ -405,14 +405,14 @@ namespace FenraNo.CustomControls
         private static void DetailStyleResourceKeyPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
             // A null key is ignored, so clearing the key leaves the last applied style in place.
-            if (sender is SiCMasterDetailEditor && args.NewValue != null)
+            // Before the template is applied, or without PART_DetailContent, there is no content
+            // yet; OnApplyTemplate applies the key then.
+            if (sender is SiCMasterDetailEditor && args.NewValue != null && ((SiCMasterDetailEditor)sender)._detailViewboxContent != null)
             {
                 var hikineCasterDetailEditor = sender as SiCMasterDetailEditor;
                 // The key is resolved from this control's resource scope upward. If
                 // TryFindResource finds nothing, or finds something that is not a Style, the "as"
-                // gives null and the content falls back to its default style. The style is applied
-                // only when the key changes, so a template applied later does not pick up a key
-                // that was set earlier.
+                // gives null and the content falls back to its default style.
                 hikineCasterDetailEditor._detailViewboxContent.Style =
                     hikineCasterDetailEditor.TryFindResource(args.NewValue) as System.Windows.Style;
             }
@@ -504,6 +504,10 @@ namespace FenraNo.CustomControls
             _masterControl = GetTemplateChild("PART_Master") as SiCMasterDetailControl;
             _detailControl = GetTemplateChild("PART_Detail") as SiCMasterDetailControl;
             _detailViewboxContent = GetTemplateChild("PART_DetailContent") as Control;
+
+            // A detail style key set before the template was applied takes effect now.
+            if (_detailViewboxContent != null && DetailStyleResourceKey != null)
+                _detailViewboxContent.Style = TryFindResource(DetailStyleResourceKey) as System.Windows.Style;
         }
 
        
