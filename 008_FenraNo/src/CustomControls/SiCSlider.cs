@@ -314,7 +314,8 @@ namespace FenraNo.CustomControls
 
         /// <summary>
         /// This moves CurrentSliderState when a drag or key interaction starts, changes the value,
-        /// or ends. Setting the state it already has does nothing.
+        /// or ends. Setting the state it already has does nothing. Each case clears allowed for the
+        /// moves it takes, and only those are written.
         /// </summary>
         private void SetCurrentSliderState(SiESliderState currentState)
         {
@@ -328,14 +329,14 @@ namespace FenraNo.CustomControls
                             allowed = false;
                         break;
                     case SiESliderState.ValueChanged:
-                        if (this.CurrentSliderState == SiESliderState.Unknown)
+                        if (this.CurrentSliderState == SiESliderState.Unknown || this.CurrentSliderState == SiESliderState.Started)
                             allowed = false;
                         break;
                     case SiESliderState.Completed:
-                        if (this.CurrentSliderState == SiESliderState.Unknown || this.CurrentSliderState == SiESliderState.ValueChanged)
+                        if (this.CurrentSliderState == SiESliderState.Unknown || this.CurrentSliderState == SiESliderState.Started || this.CurrentSliderState == SiESliderState.ValueChanged)
                         {
-                            // A Completed coming from Unknown or ValueChanged is judged by whether
-                            // the left mouse button or an arrow key is still held at that moment.
+                            // A Completed coming from Unknown, Started or ValueChanged is judged by
+                            // whether the left mouse button or an arrow key is still held at that moment.
                             if (Mouse.LeftButton != MouseButtonState.Pressed && !Keyboard.IsKeyDown(Key.Up) && !Keyboard.IsKeyDown(Key.Down) && !Keyboard.IsKeyDown(Key.Left) && !Keyboard.IsKeyDown(Key.Right))
                                 allowed = false;
                         }
