@@ -42,7 +42,8 @@ namespace SiCommonPortalController
     {
       if (instance == null)
       {
-        instance = new SiCPortalAssemblyManager(string.Empty, string.Empty);
+        // The folder and library that the controller's start-up client uses.
+        instance = new SiCPortalAssemblyManager(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), SiCPortalController.portalClientAssemblyFolder), SiCPortalController.portalClientAssemblyName);
       }
     }
 

@@ -181,8 +181,8 @@ namespace SiCommonPortalController
         }
 
         private const string updateLogFileName = "user.log";
-        private const string portalClientAssemblyName = "Evvovik.PortalClient.dll";
-        private const string portalClientAssemblyFolder = "ConnectPortal";
+        internal const string portalClientAssemblyName = "Evvovik.PortalClient.dll";
+        internal const string portalClientAssemblyFolder = "ConnectPortal";
         private const string updatePrefix = "Rev";
         public List<PortalClientUpdate> PortalClientUpdates = new List<PortalClientUpdate>();
         private const string registryConnectPath = "ConnectPortal";
