@@ -81,6 +81,15 @@ namespace FrontEnd.Tests.ServiceAgents
             return Assert.IsType<T>(MessageSerializer.Deserialize(NativeGateway.Type, NativeGateway.Message, false));
         }
 
+        /// <summary>
+        /// A free loopback port for a test's own server.
+        /// </summary>
+        private static int FreeLoopbackPort()
+        {
+            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+                return ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+        }
+
         private static CDtoPatientData Create(string firstName, string lastName)
         {
             var patient = new CDtoPatientData { FirstName = firstName, LastName = lastName, BirthDate = "1980-05-17" };
@@ -101,11 +110,8 @@ namespace FrontEnd.Tests.ServiceAgents
             Assert.Equal(dateTime.DateTime.ToShortDateString(), dateTime.Date);
 
             // A service that answers without Content-Length (chunked) is read as well.
-            int port;
-            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
             var server = new HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Prefixes.Add("http://127.0.0.1:" + FreeLoopbackPort() + "/");
             server.Start();
             try
             {
@@ -185,9 +191,7 @@ namespace FrontEnd.Tests.ServiceAgents
         public void ChangeThatTheServerDoesNotAnswerInTimeIsAnError()
         {
             // A server that answers the ping and the tenant lookup, but holds every change.
-            int port;
-            using (var probe = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-                port = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            int port = FreeLoopbackPort();
             string root = "http://127.0.0.1:" + port + "/sironaserver/api";
             var server = new HttpListener();
             server.Prefixes.Add(root + "/");
